@@ -1,0 +1,10 @@
+namespace LORDELOR.common
+{
+    public class Delegates
+    {
+        private Delegates() { }
+
+
+        public delegate bool BooleanDelegate();
+    }
+}

@@ -1,0 +1,9 @@
+namespace LORDELOR.common.graph
+{
+	public class Node
+	{
+		public Node ()
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace LORDELOR.managers.gui.textbox
+{    
+    public class TextBoxEventHandler
+    {
+        public TextBoxEventHandler()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using LORDELOR.agent;
+using LORDELOR.managers.gui;
+using LORDELOR.managers.input;
+using LORDELOR.managers.input.regions;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using TheLootCastle.lib.managers;
+
+namespace TheLootCastle.lib.agent.gui {
+    public class GuiPause : InterfaceElement {
+
+
+        public GuiPause()
+            : base("pause", null,
+                new BodilyInterface(30, Manager.ScreenManager.RealScreenSize.Y - 30, 42, 42),
+                new VisualPause()) { setInputs(); }
+
+        public void resetResolutionDependentSettings() {
+            BodilyPart = new BodilyInterface(30, Manager.ScreenManager.RealScreenSize.Y - 30, 42, 42);
+            setInputs();
+        }
+
+        protected override void setInputs() {
+            base.setInputs();
+            inputs = new List<PlayerInput> {
+                new PlayerInput(0, InputManagerImpl.ActionName.PauseGame,
+                    new InputKeyboard(PlayerInput.UsePressLock.On, Keys.Space),
+                    new InputMouse(PlayerInput.UsePressLock.On,
+                        new RegionBox((int) BodilyPart.Position.X - 21, (int) BodilyPart.Position.Y - 21,
+                            BodilyPart.Size.X, BodilyPart.Size.Y), true)),
+            };
+        }
+
+        public override void handleInputs(GameTime gameTime) {
+            base.handleInputs(gameTime);
+            if (!Manager.GuiManager.MenuOrDialogVisible &&
+                Manager.InputManager.isActive(InputManagerImpl.ActionName.PauseGame)) {
+                if (!Manager.GuiManager.Tutorial.Active || Manager.GuiManager.Tutorial.Active && Manager.GuiManager.Tutorial.IsLastSlide) {
+                    Manager.SoundManager.play(SoundManagerImpl.SoundNames.Click);
+                    ((VisualPause) VisualPart).pop();
+                    Manager.GameStateManager.switchPauseGame();
+                }
+            }
+        }
+    }
+}
