@@ -70,7 +70,7 @@ namespace LORDELOR
             base.Update(gameTime);
         }
 
-        protected override void OnExiting(Object sender, System.EventArgs args)
+        protected override void OnExiting(Object sender, ExitingEventArgs args)
         {
             base.OnExiting(sender, args);
 

@@ -12,7 +12,7 @@ namespace LORDELOR.agent
         private Vector2 position;
         public Vector2 PositionOffset;
 
-        public Vector2 Position
+        public override Vector2 Position
         {
             get { return position + PositionOffset; }
             // The setter subtracts the current offset so that reading Position returns what was

@@ -5,8 +5,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using LORDELOR.skin;
-using LORDELOR.behavior;
 
 namespace LORDELOR.agent
 {

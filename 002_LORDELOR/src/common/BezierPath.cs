@@ -39,10 +39,10 @@ namespace LORDELOR.common
                 List<BezierCurve> bcs = new List<BezierCurve>();
                 for(int i = 0; i < curves * 2 - 2; i += 6)
                 {
-                    bcs.Add(new BezierCurve(new Vector2(AGameBase.Util.parseFloat(values[i]), AGameBase.Util.parseFloat(values[i+1])),
-                        new Vector2(AGameBase.Util.parseFloat(values[i + 2]), AGameBase.Util.parseFloat(values[i + 3])), 
-                        new Vector2(AGameBase.Util.parseFloat(values[i + 4]), AGameBase.Util.parseFloat(values[i + 5])),
-                        new Vector2(AGameBase.Util.parseFloat(values[i + 6]), AGameBase.Util.parseFloat(values[i + 7]))));
+                    bcs.Add(new BezierCurve(new Vector2(Util.parseFloat(values[i]), Util.parseFloat(values[i+1])),
+                        new Vector2(Util.parseFloat(values[i + 2]), Util.parseFloat(values[i + 3])), 
+                        new Vector2(Util.parseFloat(values[i + 4]), Util.parseFloat(values[i + 5])),
+                        new Vector2(Util.parseFloat(values[i + 6]), Util.parseFloat(values[i + 7]))));
                 }
                 this.bcs = bcs.ToArray();
             }

@@ -1,4 +1,3 @@
-using AGameBase;
 using LORDELOR.common.graph;
 using Microsoft.Xna.Framework;
 using System;

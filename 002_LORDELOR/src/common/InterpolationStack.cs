@@ -93,7 +93,7 @@ namespace LORDELOR.common
             if (IsEnded && currentInterpolation < interpolations.Length - 1)
             {
                 base.reset();
-                currentInterpolation = AGameBase.Util.forceInt(currentInterpolation + 1, 0, interpolations.Length - 1);
+                currentInterpolation = Util.forceInt(currentInterpolation + 1, 0, interpolations.Length - 1);
                 refreshProperties();
             }
             else if (IsEnded && CurrentStyle == Style.Looped)

@@ -77,7 +77,7 @@ namespace LORDELOR.common
 
         public static void drawRectangle(Rectangle rect, Color color)
         {
-            foreach (Line line in AGameBase.Util.rectangleToLines(rect))
+            foreach (Line line in Util.rectangleToLines(rect))
                 UtilDraw.drawLine(line, color);
         }
 

@@ -27,7 +27,7 @@ namespace LORDELOR.common
             for (int i = 1; i < borders.Length; i++)
                 borders[i] = borders[i - 1] + chances[i];
             
-            return AGameBase.Util.inWhichInterval(borders, (float)UtilRandom.Generator.NextDouble());
+            return Util.inWhichInterval(borders, (float)UtilRandom.Generator.NextDouble());
         }
     }
 }

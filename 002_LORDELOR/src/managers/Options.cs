@@ -1,4 +1,3 @@
-using LORDELOR.utils;
 using Microsoft.Xna.Framework;
 
 namespace LORDELOR.managers

@@ -15,7 +15,6 @@ using TheLootCastle.lib.managers.game.skillsystem;
 using TheLootCastle.lib.managers.game;
 using TheLootCastle.lib.agent.map;
 using LORDELOR.managers;
-using LORDELOR.agent.audible;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using LORDELOR.common;

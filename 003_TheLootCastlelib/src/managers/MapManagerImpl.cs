@@ -5,8 +5,6 @@ namespace TheLootCastle.lib.managers {
     using LORDELOR.common;
     using LORDELOR.managers;
     using TheLootCastle.lib.agent.map;
-    using TheLootCastle.lib.agent.map.container;
-    using TheLootCastle.lib.agent.map.util;
     using TheLootCastle.lib.common;
     using TheLootCastle.lib.managers.game.skillsystem;
     using TheLootCastle.lib.managers.map;
@@ -14,7 +12,6 @@ namespace TheLootCastle.lib.managers {
     //DotNet
     using Microsoft.Xna.Framework;
     using System.Collections.Generic;
-    using TheLootCastle.lib.agent.map.core;
 
     public class MapManagerImpl : MapManager {
 

@@ -6,7 +6,6 @@
  */
 using LORDELOR;
 using LORDELOR.managers;
-using LORDELOR.utility.classes;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;

@@ -6,10 +6,7 @@
  * or during play.
  */
 using LORDELOR;
-using LORDELOR.interfaces;
-using LORDELOR.utility.classes;
 using LORDELOR.managers;
-using LORDELOR.actors;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;

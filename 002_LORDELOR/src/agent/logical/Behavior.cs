@@ -1,7 +1,7 @@
 using Microsoft.Xna.Framework;
 using LORDELOR.common.graph;
 using LORDELOR.common;
-using LORDELOR.common.Delegates;
+using static LORDELOR.common.Delegates;
 
 
 namespace LORDELOR.agent.logical

@@ -75,7 +75,7 @@ namespace LORDELOR.managers.draw
                         // Color is replaced by white while alpha is kept, so a pixel (30, 60, 90,
                         // 128) becomes (255, 255, 255, 128) and the copy shows only the sprite's
                         // shape.
-                        colors[j] = new Color(255, 255, 255, colors[j].A);
+                        colors[j] = new Color(255, 255, 255, (int)colors[j].A);
                     }
                     silhouettes[index].SetData<Color>(colors);
                 }

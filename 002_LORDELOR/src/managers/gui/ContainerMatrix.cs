@@ -2,7 +2,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 
 using LORDELOR.managers;
-using LORDELOR.common.Util;
+using static LORDELOR.common.Util;
 using LORDELOR.agent;
 
 namespace LORDELOR.managers.gui

@@ -5,7 +5,7 @@ using LORDELOR.common;
 using LORDELOR.managers;
 using LORDELOR.agent;
 using LORDELOR.agent.visual;
-using LORDELOR.common.Util;
+using static LORDELOR.common.Util;
 using LORDELOR.managers.gui.textbox;
 using LORDELOR.managers.gui.toolbox;
 
@@ -129,7 +129,7 @@ namespace LORDELOR.managers.gui
             for (int i = 0; i < buttonLabels.Length; i++)
                 buttons[i] = new Button(i.ToString(), buttonDescriptor.AudibleButton != null ? buttonDescriptor.AudibleButton.clone() : null, buttonDescriptor.VisualButton.clone(), new input.regions.RegionBox((int)((int)BodilyPart.Position.X + usedWidth / 2f - halfWidth + i * (buttonDescriptor.Size.X + buttonDescriptor.Gap)), (int)(BodilyPart.Position.Y + BodilyPart.Size.Y - buttonDescriptor.Size.Y / 2f) + buttonDescriptor.OffsetY, buttonDescriptor.Size.X, buttonDescriptor.Size.Y), onClick, onHover, buttonDescriptor.ClickEffect != null ? buttonDescriptor.ClickEffect.clone() : null, buttonDescriptor.HoverEffect != null ? buttonDescriptor.HoverEffect.clone() : null, buttonLabels[i], true, font, buttonDescriptor.ClickSoundId, buttonDescriptor.HoverSoundId);
             if (buttonLabels.Length > 0)
-                KeyboardHandler.registerKeys(Keys.Enter);
+                KeyboardHandler.registerKeys(new Keys[] { Keys.Enter });
         }
 
         public static TextBox generateDialogTextBox(List<TextSection> texts, SpriteFont font, int width, VisualEffect[] effects, int layer)

@@ -44,7 +44,7 @@ namespace LORDELOR.managers.gui
 
         public void init(Color color, float[] fadeSpeeds, Object textureId, int layer)
         {
-            this.fade = new InterpolationStack(Interpolation.Style.Linear, fadeSpeeds[0], 1, new float[] { 1 });
+            this.fade = new InterpolationStack(Interpolation.Style.Single, fadeSpeeds[0], 1, new float[] { 1 });
             active = false;
             this.fadeSpeeds = fadeSpeeds;
             this.isTransition = false;

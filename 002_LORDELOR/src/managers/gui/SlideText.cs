@@ -68,7 +68,7 @@ namespace LORDELOR.managers.gui
         {
             sliding.reset();
             BodilyPart.Position = originalPosition;
-            VisualPart.TextureColor = new Color(TextColor.R, TextColor.G, TextColor.B, 255);
+            VisualPart.TextureColor = new Color((int)TextColor.R, TextColor.G, TextColor.B, 255);
         }
 
         private void changedTextBounds()

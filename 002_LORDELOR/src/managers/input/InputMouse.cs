@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using LORDELOR.agent;
-using LORDELOR.Interfaces;
 using LORDELOR.managers.input.regions;
 using LORDELOR.common;
 using System.Linq;

@@ -1,9 +1,6 @@
 using System;
 using LORDELOR.agent;
-using LORDELOR.agent.sprite;
-using LORDELOR.managers.audio;
 using LORDELOR.managers.map;
-using LORDELOR.tile.type;
 
 namespace LORDELOR.managers.map {
     public class Tile {

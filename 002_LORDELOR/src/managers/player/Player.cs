@@ -1,5 +1,4 @@
 using LORDELOR.agent;
-using LORDELOR.utils;
 
 namespace LORDELOR.managers.player
 {

@@ -7,7 +7,6 @@ using LORDELOR.managers.input.regions;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using TheLootCastle.lib.managers;
-using TheLootCastle.lib.managers.gamestates;
 using Keys = Microsoft.Xna.Framework.Input.Keys;
 
 namespace TheLootCastle.lib.agent.gui {

@@ -2,7 +2,7 @@ using System;
 using LORDELOR.agent;
 using LORDELOR.agent.visual;
 using LORDELOR.common;
-using LORDELOR.common.Util;
+using static LORDELOR.common.Util;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using TheLootCastle.lib.managers;

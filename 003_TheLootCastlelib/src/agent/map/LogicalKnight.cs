@@ -9,7 +9,6 @@
  */
 using System.Collections.Generic;
 using LORDELOR.agent;
-using LORDELOR.collision;
 using Microsoft.Xna.Framework;
 using TheLootCastle.lib.managers;
 using LORDELOR.common;

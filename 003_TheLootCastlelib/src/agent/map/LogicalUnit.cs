@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LORDELOR.agent;
-using LORDELOR.collision;
 using Microsoft.Xna.Framework;
 using TheLootCastle.lib.managers.game;
 using TheLootCastle.lib.managers;

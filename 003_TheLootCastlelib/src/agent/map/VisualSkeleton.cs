@@ -3,11 +3,9 @@ using TheLootCastle.lib.managers;
 using LORDELOR;
 using LORDELOR.common;
 using LORDELOR.managers;
-using LORDELOR.net;
 using LORDELOR.agent;
 using Microsoft.Xna.Framework;
 using LORDELOR.agent.visual;
-using LORDELOR.common.collision;
 using LORDELOR.managers.draw.particle;
 
 namespace TheLootCastle.lib.agent.map

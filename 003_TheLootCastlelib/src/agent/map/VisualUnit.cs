@@ -4,11 +4,9 @@ using TheLootCastle.lib.managers;
 using LORDELOR;
 using LORDELOR.common;
 using LORDELOR.managers;
-using LORDELOR.net;
 using LORDELOR.agent;
 using Microsoft.Xna.Framework;
 using LORDELOR.agent.visual;
-using LORDELOR.common.collision;
 using LORDELOR.managers.draw.particle;
 using TheLootCastle.lib.managers.game.skillsystem;
 

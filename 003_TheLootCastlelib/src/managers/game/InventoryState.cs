@@ -5,7 +5,6 @@
  */
 using System;
 using TheLootCastle.lib.managers.game.skillsystem;
-using TheLootCastle.lib.managers.draw;
 using TheLootCastle.lib.agent.gui.skillmenu;
 
 namespace TheLootCastle.lib.managers.game

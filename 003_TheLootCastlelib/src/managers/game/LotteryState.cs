@@ -12,7 +12,6 @@ using Microsoft.Xna.Framework;
 using LORDELOR.managers.draw;
 using TheLootCastle.lib.agent.gui.skillmenu;
 using Microsoft.Xna.Framework.Graphics;
-using LORDELOR.animation;
 
 namespace TheLootCastle.lib.managers.game
 {

@@ -9,7 +9,7 @@
 using TheLootCastle.lib.managers.game;
 using LORDELOR.managers.gui;
 using LORDELOR.agent;
-using LORDELOR.agent.Visual;
+using static LORDELOR.agent.Visual;
 using LORDELOR.common;
 using LORDELOR.managers.gui.textbox;
 using Microsoft.Xna.Framework;

@@ -7,7 +7,7 @@
  * rebuild while repeated hovers reuse the tooltip.
  */
 using LORDELOR.agent;
-using LORDELOR.agent.Visual;
+using static LORDELOR.agent.Visual;
 using LORDELOR.common;
 using LORDELOR.managers.gui;
 using LORDELOR.managers.gui.textbox;
@@ -16,12 +16,8 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using System.Collections.Generic;
-using LORDELOR.agent.map;
 using TheLootCastle.lib.managers.game;
-using TheLootCastle.lib.managers.game.entourage;
-using LORDELOR.managers.gui.dock;
 using TheLootCastle.lib.agent.map;
-using LORDELOR.managers.audio;
 using TheLootCastle.lib.managers.game.skillsystem;
 using TheLootCastle.lib.managers.game.wavemodifiers;
 namespace TheLootCastle.lib.managers.gui

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using LORDELOR.common;
 using LORDELOR.agent.visual;
 using LORDELOR.agent;
-using DrawManagerImpl;
+using static TheLootCastle.lib.managers.DrawManagerImpl;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

@@ -5,7 +5,7 @@ using LORDELOR.common;
 using Microsoft.Xna.Framework;
 using qList = TheLootCastle.lib.managers.game.QuestManager.QuestType;
 using TheLootCastle.lib.agent.map;
-using DrawManagerImpl;
+using static TheLootCastle.lib.managers.DrawManagerImpl;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace TheLootCastle.lib.managers.map

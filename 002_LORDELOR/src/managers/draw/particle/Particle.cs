@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 using LORDELOR.common;
-using Manager2D;
+using LORDELOR.managers;
 
 
 namespace LORDELOR.managers.draw.particle
@@ -111,8 +111,8 @@ namespace LORDELOR.managers.draw.particle
                     }
                 }
 
-                DrawManager.drawSpriteExt(
-                    DrawManager.Textures.get(particleType.TextureId), roundedLocation - particleType.Origin,
+                Manager2D.DrawManager.drawSpriteExt(
+                    Manager2D.DrawManager.Textures.get(particleType.TextureId), roundedLocation - particleType.Origin,
                     particleType.Source, color, rotation, particleType.Origin, scale, SpriteEffects.None, 
                     layer);
             }

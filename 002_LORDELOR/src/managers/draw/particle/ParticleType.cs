@@ -1,6 +1,6 @@
 using Microsoft.Xna.Framework;
 
-using Manager2D;
+using LORDELOR.managers;
 
 
 namespace LORDELOR.managers.draw.particle
@@ -46,7 +46,7 @@ namespace LORDELOR.managers.draw.particle
             }
             else
             {
-                Microsoft.Xna.Framework.Graphics.Texture2D texture = DrawManager.Textures.get(textureId);
+                Microsoft.Xna.Framework.Graphics.Texture2D texture = Manager2D.DrawManager.Textures.get(textureId);
                 size = new Point(texture.Width, texture.Height);
             }
 

@@ -1,8 +1,5 @@
 using LORDELOR.managers.gui.toolbox;
-using LORDELOR.managers.input.touchcontrols;
-using LORDELOR.managers.input.controls;
 using LORDELOR.managers.input.regions;
-using LORDELOR.managers.flow.delegates;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;

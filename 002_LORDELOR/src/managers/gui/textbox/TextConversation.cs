@@ -3,7 +3,6 @@ using System.Linq;
 using LORDELOR.agent;
 using Microsoft.Xna.Framework;
 using LORDELOR.common;
-using LORDELOR.managers.levels;
 
 namespace LORDELOR.managers.gui.textbox
 {

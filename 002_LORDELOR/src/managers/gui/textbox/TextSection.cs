@@ -1,5 +1,5 @@
 using LORDELOR.common;
-using Manager2D;
+using LORDELOR.managers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System;
@@ -191,7 +191,7 @@ namespace LORDELOR.managers.gui.textbox
                             {
                                 case "font":
                                     {
-                                        tempFont = DrawManager.Fonts.getByName(value);
+                                        tempFont = Manager2D.DrawManager.Fonts.getByName(value);
                                         break;
                                     }
                                 case "color":
@@ -206,7 +206,7 @@ namespace LORDELOR.managers.gui.textbox
                                         }
                                         catch (FormatException e)
                                         {
-                                            DebugManager.logger.addLineToLog(managers.debug.Logger.Level.WARNING, e.Message + ": Parsing error respective color command of text \"" + text + "\".");
+                                            Manager2D.DebugManager.logger.addLineToLog(managers.debug.Logger.Level.WARNING, e.Message + ": Parsing error respective color command of text \"" + text + "\".");
                                             tempColor = Color.White;
                                         }
                                         break;
@@ -221,7 +221,7 @@ namespace LORDELOR.managers.gui.textbox
                                         }
                                         catch (FormatException e)
                                         {
-                                            DebugManager.logger.addLineToLog(managers.debug.Logger.Level.WARNING, e.Message + ": Parsing error respective offset command of text \"" + text + "\".");
+                                            Manager2D.DebugManager.logger.addLineToLog(managers.debug.Logger.Level.WARNING, e.Message + ": Parsing error respective offset command of text \"" + text + "\".");
                                             tempOffset = Vector2.Zero;
                                         }
                                         break;
@@ -511,7 +511,7 @@ namespace LORDELOR.managers.gui.textbox
         private void drawPart(SpriteFont font, string line, Vector2 position, Color color, int lineHeight, int layer)
         {
             Vector2 drawPosition = new Vector2((int)position.X, (int)position.Y);
-            DrawManager.drawTextExt(font, line, drawPosition, color, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, layer);
+            Manager2D.DrawManager.drawTextExt(font, line, drawPosition, color, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, layer);
         }
 
         public void changeVariantTo(int index)

@@ -18,7 +18,7 @@ using TheLootCastle.lib.managers;
 using TheLootCastle.lib.managers.gui;
 using TheLootCastle.lib.managers.game;
 using TheLootCastle.lib.managers.game.skillsystem;
-using TheLootCastle.lib.managers.InputManagerImpl;
+using static TheLootCastle.lib.managers.InputManagerImpl;
 using Microsoft.Xna.Framework;
 using LORDELOR.managers.gui;
 

@@ -15,8 +15,6 @@ using LORDELOR.agent;
 using LORDELOR.common;
 using TheLootCastle.lib.managers;
 using TheLootCastle.lib.managers.game;
-using TheLootCastle.lib.agent.lootables.items;
-using TheLootCastle.lib.service.iconid;
 namespace TheLootCastle.lib.agent.gui.skillmenu
 {
 	public class VisualSkillMenu : Visual

@@ -3,7 +3,6 @@
  * itself as XML through the shared ContentPackManager serializer.
  */
 using System;
-using Microsoft.Xna.Framework.Storage;
 using System.IO;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;

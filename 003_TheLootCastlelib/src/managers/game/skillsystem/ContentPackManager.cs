@@ -10,10 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
-using TheLootCastle.lib.managers.fight;
 using TheLootCastle.lib.managers.game.skillsystem.effects;
-using TheLootCastle.lib.managers.game.skillsystem.templates;
-using TheLootCastle.lib.managers.game.skillsystem.visual;
 using LORDELOR.managers.draw.particle;
 
 namespace TheLootCastle.lib.managers.game.skillsystem

@@ -9,8 +9,6 @@ using LORDELOR.common;
 using TheLootCastle.lib.agent.map;
 using TheLootCastle.lib.managers.game.skillsystem.effecttemplates;
 using TheLootCastle.lib.managers.game.skillsystem.effects;
-using TheLootCastle.lib.agent.map.knight;
-using TheLootCastle.lib.rendering.gui.game;
 
 namespace TheLootCastle.lib.managers.game.wavemodifiers
 {

@@ -7,11 +7,9 @@
  * stored and passed on to clones.
  */
 using System;
-using LORDELOR.helper.properties;
 using LORDELOR.managers.draw.particle;
 using Microsoft.Xna.Framework;
 using TheLootCastle.lib.agent.map;
-using TheLootCastle.lib.managers.fight;
 
 namespace TheLootCastle.lib.managers.game.skillsystem.effects
 {

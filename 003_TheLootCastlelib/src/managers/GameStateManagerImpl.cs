@@ -1,0 +1,6 @@
+namespace TheLootCastle.lib.managers
+{
+    public class GameStateManagerImpl : LORDELOR.managers.GameStateManager
+    {
+    }
+}

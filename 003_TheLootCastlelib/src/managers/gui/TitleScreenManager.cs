@@ -1,0 +1,6 @@
+namespace TheLootCastle.lib.managers.gui
+{
+    public class TitleScreenManager
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TheLootCastle.lib.managers.map
+{
+    public class WaveSpawner
+    {
+    }
+}

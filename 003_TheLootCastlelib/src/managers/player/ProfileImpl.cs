@@ -1,0 +1,6 @@
+namespace TheLootCastle.lib.managers.player
+{
+    public class ProfileImpl : LORDELOR.managers.player.Profile
+    {
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using Microsoft.Xna.Framework;
+using LORDELOR.common;
+using Xunit;
+
+namespace TheLootCastle.Tests.engine
+{
+    public class TimingTests
+    {
+        static GameTime ms(int milliseconds)
+        {
+            return new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(milliseconds));
+        }
+
+        [Fact]
+        public void InterpolationRunsToItsEndValue()
+        {
+            var up = new Interpolation(0f, 0.3f, 10, 1f);
+            for (int i = 0; i < 3; i++) up.update(ms(10));
+            Assert.Equal(0.9f, up.Current, 3);
+            Assert.False(up.IsEnded);
+            up.update(ms(10));
+            Assert.Equal(1f, up.Current);
+            Assert.True(up.IsEnded);
+
+            // falling towards a lower end takes the add's size, whatever its sign
+            var down = new Interpolation(1f, 0.5f, 10, 0f);
+            down.update(ms(10));
+            down.update(ms(10));
+            Assert.Equal(0f, down.Current);
+        }
+
+        [Fact]
+        public void InterpolationStackWalksItsTargetsInTurn()
+        {
+            var stack = new InterpolationStack(0f, 0.5f, 10, new float[] { 1f, 0f });
+            stack.update(ms(10));
+            stack.update(ms(10));
+            Assert.Equal(1f, stack.Current);
+            stack.update(ms(10));
+            Assert.Equal(1, stack.CurrentStage);
+            for (int i = 0; i < 5; i++) stack.update(ms(10));
+            Assert.Equal(0f, stack.Current);
+            Assert.True(stack.IsEnded);
+        }
+
+        [Fact]
+        public void TimedQueueReleasesAfterItsInterval()
+        {
+            var queue = new TimedQueue<string>(100);
+            queue.Elements.Add("first");
+            queue.Elements.Add("second");
+
+            queue.update(ms(60));
+            Assert.False(queue.Ready);
+            queue.update(ms(60));
+            queue.update(ms(1));
+            Assert.True(queue.Ready);
+            Assert.Equal("first", queue.pop());
+
+            // the interval starts again after a pop
+            queue.update(ms(1));
+            Assert.False(queue.Ready);
+        }
+    }
+}
