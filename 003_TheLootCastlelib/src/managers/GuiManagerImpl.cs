@@ -1080,15 +1080,15 @@ namespace TheLootCastle.lib.managers
             interfaceInputs.AddRange(new List<PlayerInput>()
             {
                 new PlayerInput(0, InputManagerImpl.ActionName.OpenRoom_Area_0, new InputMouse(PlayerInput.UsePressLock.UsePressIfPossible,
-                new LORDELOR.managers.input.regions.RegionBox(384, 0, 384, 256), false, InputMouse.MouseEvent.MouseOver)),
+                new LORDELOR.managers.input.regions.RegionBox(384, 0, 384, 256), false, InputMouse.MouseEvent.LeftButtonPressed)),
                 new PlayerInput(0, InputManagerImpl.ActionName.OpenRoom_Area_1, new InputMouse(PlayerInput.UsePressLock.UsePressIfPossible,
-                new LORDELOR.managers.input.regions.RegionBox(384, 256, 384, 256), false, InputMouse.MouseEvent.MouseOver)),
+                new LORDELOR.managers.input.regions.RegionBox(384, 256, 384, 256), false, InputMouse.MouseEvent.LeftButtonPressed)),
                 new PlayerInput(0, InputManagerImpl.ActionName.OpenRoom_Area_2, new InputMouse(PlayerInput.UsePressLock.UsePressIfPossible,
-                new LORDELOR.managers.input.regions.RegionBox(0, 256, 384, 256), false, InputMouse.MouseEvent.MouseOver)),
+                new LORDELOR.managers.input.regions.RegionBox(0, 256, 384, 256), false, InputMouse.MouseEvent.LeftButtonPressed)),
                 new PlayerInput(0, InputManagerImpl.ActionName.OpenRoom_Area_3, new InputMouse(PlayerInput.UsePressLock.UsePressIfPossible,
-                new LORDELOR.managers.input.regions.RegionBox(0, 512, 384, 256), false, InputMouse.MouseEvent.MouseOver)),
+                new LORDELOR.managers.input.regions.RegionBox(0, 512, 384, 256), false, InputMouse.MouseEvent.LeftButtonPressed)),
                 new PlayerInput(0, InputManagerImpl.ActionName.OpenRoom_Area_4, new InputMouse(PlayerInput.UsePressLock.UsePressIfPossible,
-                new LORDELOR.managers.input.regions.RegionBox(384, 512, 384, 256), false, InputMouse.MouseEvent.MouseOver)),
+                new LORDELOR.managers.input.regions.RegionBox(384, 512, 384, 256), false, InputMouse.MouseEvent.LeftButtonPressed)),
 
                 new PlayerInput(0, InputManagerImpl.ActionName.Tooltip_Info_Level_Hover, new InputMouse(PlayerInput.UsePressLock.DontUsePress, new LORDELOR.managers.input.regions.RegionBox(
                     367, (Manager.ScreenManager.RealScreenSize.Y - 59), 36, 36), true, InputMouse.MouseEvent.MouseHover)),

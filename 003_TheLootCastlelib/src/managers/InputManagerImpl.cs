@@ -63,6 +63,7 @@ namespace TheLootCastle.lib.managers {
             SkillMenu_Somewhere_Level_3_Click, SkillMenu_Somewhere_Level_4_Click, SkillMenu_Somewhere_Head_Click, SkillMenu_Somewhere_Title_Click,
             SkillMenu_Somewhere_Unlock_Money_Click, SkillMenu_Somewhere_Lottery_Money_Click, SkillMenu_Somewhere_WaveModifier_Click,
             SkillMenu_AccumulatedInfo_Hover,
+            SkillMenu_PropertyExplanation_Hover,
             SkillMenu_Unlock_Click, SkillMenu_Unlock_Hover,
             SkillMenu_LotteryRotate_Click, SkillMenu_LotteryRotate_Hover,
             SkillMenu_Sell_DragEnd, SkillMenu_Sell_Hover,

@@ -10,7 +10,7 @@ namespace LORDELOR.managers.input {
         /// </summary>
         /// <param name="usePressLock">Whether this should be locked from further insta-releases grabbing template.</param>
         /// <param name="holdKeys">The keys to hold.</param>
-        public InputKeyboard(PlayerInput.UsePressLock usePressLock, Keys[] holdKeys) {
+        public InputKeyboard(PlayerInput.UsePressLock usePressLock, params Keys[] holdKeys) {
             this.init(usePressLock, holdKeys);
         }
 

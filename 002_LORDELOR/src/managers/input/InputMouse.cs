@@ -49,7 +49,15 @@ namespace LORDELOR.managers.input {
             MiddleDragEnd,
             Hover,
             HoverEnter,
-            HoverLeave
+            HoverLeave,
+            // other names for the events above
+            ClickLeft = LeftClick, CLICKED = LeftClick, LeftButton = LeftClick, LeftButtonPressed = LeftClick, MouseDown = LeftClick,
+            DoubleClicked = LeftDoubleClick,
+            MouseDrag = LeftDragStart,
+            MouseRelease = LeftDragEnd, LeftButtonReleased = LeftDragEnd,
+            MouseOver = Hover, MouseHover = Hover, Hovering = Hover, MOVED = Hover,
+            MouseIn = HoverEnter,
+            MouseOut = HoverLeave
         };
 
         ///<summary> Constructor for a mouse event input that considers the position of the mouse. </summary>
@@ -60,6 +68,11 @@ namespace LORDELOR.managers.input {
         ///<summary> Constructor for a mouse event input that considers the position of the mouse. </summary>
         public InputMouse(PlayerInput.UsePressLock usePressLock, Region area, bool areaRelatesToScreen, MouseEvent areaMouseEvent) {
             init(usePressLock, (areaMouseEvent==MouseEvent.LeftDoubleClick || areaMouseEvent==MouseEvent.RightDoubleClick || areaMouseEvent==MouseEvent.MiddleDoubleClick), area, areaRelatesToScreen, new MouseEvent[] { areaMouseEvent });
+        }
+
+        ///<summary> Constructor for a left click input that considers the position of the mouse. </summary>
+        public InputMouse(PlayerInput.UsePressLock usePressLock, Region area, bool areaRelatesToScreen) {
+            init(usePressLock, false, area, areaRelatesToScreen, new MouseEvent[] { MouseEvent.LeftClick });
         }
 
         ///<summary> Constructor for a mouse event input that does not depend on the position. </summary>

@@ -7,7 +7,10 @@ namespace LORDELOR.managers.input
 {
     public class PlayerInput
     {
-        public enum UsePressLock { No = 0, Yes = 1 }
+        public enum UsePressLock { No = 0, Yes = 1,
+            // other names for the two modes: active every frame (No) or once per press (Yes)
+            DontUsePress = No, OnlyRead = No, NO_LOCK = No,
+            UsePressIfPossible = Yes, On = Yes, WaitForFree = Yes, SINGLE_PRESS = Yes, NO_REPEAT_PRESS = Yes }
 
         public bool Active;
         public bool PressedLock;
