@@ -120,6 +120,11 @@ namespace LORDELOR.managers
             sounds[(int)id].stop();
         }
 
+        public bool isPlaying(object id)
+        {
+            return sounds[(int)id].IsPlaying;
+        }
+
         public void pause(object id)
         {
             sounds[(int)id].pause();

@@ -119,13 +119,13 @@ namespace TheLootCastle.lib.managers {
         protected override void handleInput(GameTime gameTime) {
             Manager.GuiManager.handleInterfaceInputs(gameTime);
             if(isActive(ActionName.SupportMeButton) && Manager.GuiManager.ShowSupportButton) {
-                Process.Start("http://support.example#SupportMe");
+                Process.Start(new ProcessStartInfo("http://support.example#SupportMe") { UseShellExecute = true });
             }
         }
         
         public void updateSupportButtonArea(Point realScreenSize) {
-            if(inputs != null && inputs.Length >= 2) {
-                inputs[1].updateAreaData(new RegionBox(realScreenSize.X-125, realScreenSize.Y-55, 120, 50));
+            if(inputs != null && inputs.Length > (int)ActionName.SupportMeButton) {
+                inputs[(int)ActionName.SupportMeButton].updateAreaData(new RegionBox(realScreenSize.X-125, realScreenSize.Y-55, 120, 50));
             }
         }
     }
