@@ -53,7 +53,7 @@ namespace TheLootCastle
         /// </summary>
         protected override void LoadContent()
         {
-            DrawManager.initializeSpriteBatch();
+            LORDELOR.managers.DrawManager.initializeSpriteBatch();
 
             Manager.createAll();
 

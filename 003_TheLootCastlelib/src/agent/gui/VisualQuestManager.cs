@@ -85,7 +85,7 @@ namespace TheLootCastle.lib.agent.gui
 
         public override void doDraw(GameTime gameTime)
         {
-            if (Parent.IsVisible && Manager.GuiManager.InterfaceVisible)
+            if ((Parent as GuiQuestManager).IsVisible && Manager.GuiManager.InterfaceVisible)
             {
                 var questManager = Parent as GuiQuestManager;
 

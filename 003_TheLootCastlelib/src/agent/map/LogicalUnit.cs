@@ -326,7 +326,7 @@ namespace TheLootCastle.lib.agent.map
                 }
 
                 // remove all instances? (in not "isUnique", that means : "can have several instances but same as "isUnique"")
-                if (!effect.IsUnique && this.hasEffectOfType(effect.TypeName))
+                if (effect.IsUnique == EffectInstance.UniqueEffect.NotUnique && this.hasEffectOfType(effect.TypeName))
                 {
                     // Effects with IsUnique false replace earlier ones. When any effect of the
                     // same TypeName exists, every effect sharing the new one's SharedId is removed
@@ -339,7 +339,7 @@ namespace TheLootCastle.lib.agent.map
                 this.Effects.Add(effect);
 
                 // add to bar if so
-                if (effect.IsVisibleInEffectBar)
+                if (effect.IsVisibleInEffectBar == EffectInstance.VisibleInEffectBar.Visible)
                 {
                     addEffectToBar(effect);
                 }

@@ -63,9 +63,9 @@ namespace TheLootCastle.lib.agent.map {
     public MovableUnit(Vector2 target) : base() {
       // The delegate is built from the virtual isBlockedBy, so the escape strategy calls whichever
       // override the concrete subclass provides.
-      this.escapeStrategy = new SmoothEscape(this, new EscapeComponent.DelegateIsBlockedBy(this.isBlockedBy), new CollisionState());
+      this.escapeStrategy = new SmoothEscape(this, new EscapeComponent.DelegateIsBlockedBy(this.isBlockedBy), new CollisionState(), false);
       this.target = target;
-      this.movingSpeed = new MovingSpeed();
+      this.movingSpeed = new MovingSpeed(0);
       this.ignoringWalls = false;
       // Both node IDs start at 0; the subclasses overwrite them in their own constructors.
       this.pathNodeId = 0;
@@ -78,8 +78,8 @@ namespace TheLootCastle.lib.agent.map {
     /// <param name="other">Other agent to check collision with</param>
     /// <returns>True if the unit's movement is blocked by another agent, false otherwise</returns>
     protected override bool isBlockedBy(Agent other) {
-      return !ignoringWalls && other.Name == MapManagerImpl.AgentNames.Wall.ToString()
-        && other.Name == MapManagerImpl.AgentNames.Door.ToString();
+      return !ignoringWalls && (other.Name == MapManagerImpl.AgentNames.Wall.ToString()
+        || other.Name == MapManagerImpl.AgentNames.Door.ToString());
     }
     
     /// <summary>

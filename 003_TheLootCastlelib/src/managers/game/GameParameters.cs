@@ -277,9 +277,9 @@ namespace TheLootCastle.lib.managers.game
 
             // An activeRank below zero means no reward for that quest type. Ranks 0, 1 and 2 each
             // pick a tier, and any other rank matches no case and leaves the baseline in place.
-            if (QuestManager.activeRank(QuestManager.QuestType.SkeletonNum) >= 0)
+            if (QuestManager.activeRank(1) >= 0) // quest "And Death"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.SkeletonNum))
+                switch (QuestManager.activeRank(1))
                 {
                     case 0:
                         skeletonSpawnCount = 6;
@@ -295,9 +295,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Adds to the baseline; rank 1 gives 1000 + 10000 = 11000 starting money.
-            if (QuestManager.activeRank(QuestManager.QuestType.MoneyStart) >= 0)
+            if (QuestManager.activeRank(10) >= 0) // quest "Last Day on Earth"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.MoneyStart))
+                switch (QuestManager.activeRank(10))
                 {
                     case 0:
                         startMoney = startMoneyStandard + 1000;
@@ -313,9 +313,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Adds to the baseline; rank 2 gives 25 + 100 = 125 starting skill points.
-            if (QuestManager.activeRank(QuestManager.QuestType.SkillPointsStart) >= 0)
+            if (QuestManager.activeRank(11) >= 0) // quest "Shake It"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.SkillPointsStart))
+                switch (QuestManager.activeRank(11))
                 {
                     case 0:
                         startSkillPoints = startSkillPointsStandard + 10;
@@ -331,9 +331,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Rank 1 gives 10 + 10 = 20 skill points for every level gained.
-            if (QuestManager.activeRank(QuestManager.QuestType.SkillPointsPerLevel) >= 0)
+            if (QuestManager.activeRank(13) >= 0) // quest "Ding!"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.SkillPointsPerLevel))
+                switch (QuestManager.activeRank(13))
                 {
                     case 0:
                         skillPointsPerLevel = skillPointsPerLevelStandard + 5;
@@ -349,9 +349,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Ranks 0 and 1 shorten the 10000 baseline to 7500 and 5000.
-            if (QuestManager.activeRank(QuestManager.QuestType.SpawnTime) >= 0)
+            if (QuestManager.activeRank(3) >= 0) // quest "Long live the..."
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.SpawnTime))
+                switch (QuestManager.activeRank(3))
                 {
                     case 0:
                         skeletonBasicProperties[skeletonBasicProperties.Length - 1] = 0.75f * skeletonSpawnTimeStandard;
@@ -367,9 +367,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Scales the baseline of 100, so rank 2 sets skeleton damage to 175.
-            if (QuestManager.activeRank(QuestManager.QuestType.Damage) >= 0)
+            if (QuestManager.activeRank(4) >= 0) // quest "Slaughterman"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.Damage))
+                switch (QuestManager.activeRank(4))
                 {
                     case 0:
                         skeletonBasicProperties[8] = 1.25f * skeletonDamageStandard;
@@ -385,9 +385,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Rank 2 multiplies the crit baseline of 2 by 6, giving 12.
-            if (QuestManager.activeRank(QuestManager.QuestType.CritMult) >= 0)
+            if (QuestManager.activeRank(5) >= 0) // quest "7x"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.CritMult))
+                switch (QuestManager.activeRank(5))
                 {
                     case 0:
                         skeletonBasicProperties[7] = 2f * skeletonCritMultStandard;
@@ -403,9 +403,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Rank 1 raises block reduction from 0.5 to 0.75.
-            if (QuestManager.activeRank(QuestManager.QuestType.Block) >= 0)
+            if (QuestManager.activeRank(6) >= 0) // quest "Wall of Bones"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.Block))
+                switch (QuestManager.activeRank(6))
                 {
                     case 0:
                         skeletonBasicProperties[10] = 1.25f * skeletonBlockReductionStandard;
@@ -421,9 +421,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Rank 0 doubles skeleton health to 2000.
-            if (QuestManager.activeRank(QuestManager.QuestType.Health) >= 0)
+            if (QuestManager.activeRank(7) >= 0) // quest "Milk is Vital"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.Health))
+                switch (QuestManager.activeRank(7))
                 {
                     case 0:
                         skeletonBasicProperties[0] = 2f * skeletonHealthStandard;
@@ -440,9 +440,9 @@ namespace TheLootCastle.lib.managers.game
 
             // Writes into the knight array that WaveParams was built from; rank 2 triples
             // experience to 300.
-            if (QuestManager.activeRank(QuestManager.QuestType.HeroExperience) >= 0)
+            if (QuestManager.activeRank(8) >= 0) // quest "Nobrainer"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.HeroExperience))
+                switch (QuestManager.activeRank(8))
                 {
                     case 0:
                         knightFirstWaveBasicProperties[13] = 1.5f * knightExpStandard;
@@ -458,9 +458,9 @@ namespace TheLootCastle.lib.managers.game
             }
 
             // Uses the same tiers as experience, so rank 0 sets knight money to 150.
-            if (QuestManager.activeRank(QuestManager.QuestType.HeroMoney) >= 0)
+            if (QuestManager.activeRank(9) >= 0) // quest "Death Grant"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.HeroMoney))
+                switch (QuestManager.activeRank(9))
                 {
                     case 0:
                         knightFirstWaveBasicProperties[14] = 1.5f * knightMoneyStandard;

@@ -214,9 +214,9 @@ namespace TheLootCastle.lib.managers.game
         {
             RoomState currentRoom = Manager.GameStateManager.CurrentGameState.Rooms[roomId];
             float lotteryPriceFactor = 1f;
-            if (QuestManager.activeRank(QuestManager.QuestType.LotteryPrice) >= 0)
+            if (QuestManager.activeRank(14) >= 0) // quest "Just One More"
             {
-                switch (QuestManager.activeRank(QuestManager.QuestType.LotteryPrice))
+                switch (QuestManager.activeRank(14))
                 {
                     case 0:
                         lotteryPriceFactor = 2f;

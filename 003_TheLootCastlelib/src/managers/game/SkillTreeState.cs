@@ -354,7 +354,7 @@ namespace TheLootCastle.lib.managers.game
                 {
                     if (hasSlotContent(i))
                     {
-                        slots[i].deactivate(true, gameTime);
+                        if (ranks[i] > 0) slots[i].deactivate(true, ranks[i], gameTime);
                         Manager.GameStateManager.CurrentGameState.modifyMoney(slots[i].SellPrice);
 
                         // reset ranks

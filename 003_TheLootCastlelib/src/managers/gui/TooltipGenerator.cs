@@ -268,5 +268,55 @@ namespace TheLootCastle.lib.managers.gui
                 
             return sections;
         }
+
+        /// <summary>
+        /// Builds the name in the rarity colour, the level, description and atmosphere text, then
+        /// every rank description of each effect with highlightedRank in a light colour (-1 or 0
+        /// highlights none), the target rooms and the prices. Wave modifiers show only their own
+        /// rank and neither rooms nor prices.
+        /// </summary>
+        public List<TextSection> generateTooltipTextForSkill(Skill skill, int highlightedRank, bool isWaveModifier)
+        {
+            int width = 300;
+            List<TextSection> sections = new List<TextSection>();
+            sections.Add(new TextSection(skill.Name, Skill.rarityToColor(skill.SkillRarity),
+                    Manager.DrawManager.Fonts[DrawManagerImpl.FontName.TooltipTitle], width));
+            sections.Add(new TextSection("Level " + skill.Level, new Color(210, 177, 165),
+                    Manager.DrawManager.Fonts[DrawManagerImpl.FontName.TooltipText], width));
+            sections.Add(new TextSection(skill.Description, new Color(210, 177, 165),
+                    Manager.DrawManager.Fonts[DrawManagerImpl.FontName.TooltipText], width, 6, 0));
+            sections.Add(new TextSection(skill.AtmoText, new Color(162, 139, 130),
+                    Manager.DrawManager.Fonts[DrawManagerImpl.FontName.TooltipText], width, 6, 0));
+
+            foreach (SkillEffect effect in skill.Effects)
+            {
+                // A wave modifier's Rank is fixed at the last rank, so only that line is shown.
+                for (int rank = isWaveModifier ? skill.Rank : 1; rank <= Skill.RankCount; rank++)
+                {
+                    sections.Add(new TextSection((isWaveModifier ? "" : "Rank " + rank + ": ") + effect.getRankDescription(rank),
+                        rank == highlightedRank ? new Color(242, 159, 110) : new Color(162, 139, 130),
+                        Manager.DrawManager.Fonts[DrawManagerImpl.FontName.TooltipText], width, rank == 1 || isWaveModifier ? 6 : 0, 0));
+                }
+            }
+
+            if (!isWaveModifier)
+            {
+                string[] roomNames = { "Barracks", "Kitchen", "Laboratory", "Altar", "Throne" };
+                string rooms = "";
+                for (int i = 0; i < skill.TargetRooms.Length; i++)
+                {
+                    if (skill.TargetRooms[i])
+                    {
+                        rooms += (rooms.Length > 0 ? ", " : "") + roomNames[i];
+                    }
+                }
+                sections.Add(new TextSection("Affects: " + rooms, new Color(210, 177, 165),
+                    Manager.DrawManager.Fonts[DrawManagerImpl.FontName.TooltipText], width, 6, 0));
+                sections.Add(new TextSection("Price: " + skill.BuyPrice + ", sells for " + skill.SellPrice, new Color(255, 169, 33),
+                    Manager.DrawManager.Fonts[DrawManagerImpl.FontName.TooltipText], width));
+            }
+
+            return sections;
+        }
     }
 }

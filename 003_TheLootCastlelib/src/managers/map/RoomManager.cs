@@ -165,7 +165,7 @@ namespace TheLootCastle.lib.managers.map
 				foreach (Agent knight in knightsInRoom) {
 					if (((LogicalUnit)knight.LogicalPart).IsAlive) {
 						MovableKnight.State state = ((MovableKnight)knight.MovablePart).CurrentState;
-						if (state != MovableKnight.State.Collapsed) {
+						if (state != MovableKnight.State.None) {
 							usedKnightsInRoom.Add(knight);
 						}
 					}

@@ -187,7 +187,7 @@ namespace TheLootCastle.lib.managers.map
 					textureName = DrawManagerImpl.TextureName.SkeletonAltar;
 					break;
 				case 4:
-					textureName = isKing ? DrawManagerImpl.TextureName.SkeletonKing : DrawManagerImpl.TextureName.SkeletonFromFire;
+					textureName = isKing ? DrawManagerImpl.TextureName.SkeletonKing : DrawManagerImpl.TextureName.SkeletonThrone;
 					break;
 			}
 
@@ -212,7 +212,7 @@ namespace TheLootCastle.lib.managers.map
 				}
 			}
 
-			EffectInstance[] questEffects = Manager.GameStateManager.Quests.getUnitEffects(true, isKing);
+			List<EffectInstance> questEffects = Manager.GameStateManager.Quests.getUnitEffects(true, isKing);
 			foreach (EffectInstance questEffect in questEffects) {
 				((LogicalUnit)skeleton.LogicalPart).applyEffect(questEffect, gameTime);
 			}

@@ -34,15 +34,15 @@ namespace TheLootCastle.lib.managers.game.skillsystem.effects {
         protected override void doUpdate(GameTime gameTime) {
             base.doUpdate(gameTime);
 
-            if (trigger.isTrue(holderLogical)) {
-                if (applyOnSelf == ApplyOnSelf.Self || (applyOnSelf == ApplyOnSelf.Target && holderLogical.Target != null)) {
+            if (trigger.isTrue(_holderLogical)) {
+                if (applyOnSelf == ApplyOnSelf.Self || (applyOnSelf == ApplyOnSelf.Target && _holderLogical.Target != null)) {
                     foreach (EffectInstance effect in triggeredEffects) {
                         LogicalUnit affectedUnit = null;
                         if (applyOnSelf == ApplyOnSelf.Self) {
-                            affectedUnit = holderLogical;
+                            affectedUnit = _holderLogical;
                         }
                         else {
-                            affectedUnit = (LogicalUnit)holderLogical.Target.LogicalPart;
+                            affectedUnit = (LogicalUnit)_holderLogical.Target.LogicalPart;
                         }
 
                         EffectInstance clone = effect.clone();
@@ -58,7 +58,7 @@ namespace TheLootCastle.lib.managers.game.skillsystem.effects {
             foreach (EffectInstance effect in triggeredEffects) {
                 effects.Add(effect.clone());
             }
-            return new TriggerEffect(infoDescriptor, specialInfoDescriptor, trigger, effects, applyOnSelf);
+            return new TriggerEffect(_infoDescriptor, _specialInfoDescriptor, trigger, effects, applyOnSelf);
         }
 
         public override void notifyAffectedRooms(bool[] affectedRooms) {
@@ -201,7 +201,7 @@ namespace TheLootCastle.lib.managers.game.skillsystem.effects {
                     foreach (UnitEvent ue in ((LogicalUnit)agent.LogicalPart).CachedUnitEvents) {
                         if ((TargetUnit == Target.Both)
                                 || (TargetUnit == Target.Skeletons && ((LogicalUnit)agent.LogicalPart).UnitType == LogicalUnit.BasicUnitType.Skeleton)
-                                || (TargetUnit == Target.Knights && ((LogicalUnit)agent.LogicalPart).UnitType == LogicalUnit.BasicUnitType.Player)) {
+                                || (TargetUnit == Target.Knights && ((LogicalUnit)agent.LogicalPart).UnitType == LogicalUnit.BasicUnitType.Knight)) {
 
                             if (ue.Name == EventName) {
                                 if (!UsesOperator || (UsesOperator && ((Op == Operator.IsLess && ue.Data < Reference)
@@ -244,7 +244,7 @@ namespace TheLootCastle.lib.managers.game.skillsystem.effects {
             }
 
             public override bool isTrue(LogicalUnit unit) {
-                if (UseCurrent && PropertyName == Property.PropertyName.HealthPoints) {
+                if (UseCurrent && PropertyName == Property.PropertyName.Health) {
                     float currentValue = unit.Health;
                     float maxValue = unit.getPropertyValue(PropertyName);
                     float refValue = currentValue;

@@ -40,7 +40,7 @@ namespace TheLootCastle.lib.managers.game.skillsystem.effecttemplates {
 
             for (int rank = 1; rank <= amounts.Length; rank++) { //creates all options (amount) for buff bonus
                 string formattedAmount = "";
-                if (propertyModifier.IsPercentage == PropertyModifierEffectTemplate.Percentage.Yes) {
+                if (propertyModifier.IsPercentage == EffectInstance.Percentage.Percentage) {
                     formattedAmount = colorValue(LORDELOR.common.Util.formatPercentage(true, Math.Abs(amounts[rank - 1]), 1));
                 }
                 else {

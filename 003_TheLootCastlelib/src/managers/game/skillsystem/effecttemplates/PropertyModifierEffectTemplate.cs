@@ -40,7 +40,7 @@ namespace TheLootCastle.lib.managers.game.skillsystem.effecttemplates
             {
                 string formattedValue = "";
 
-                if (IsPercentage == EffectInstance.Percentage.Yes)
+                if (IsPercentage == EffectInstance.Percentage.Percentage)
                 {
                     formattedValue = colorValue(Util.formatPercentage(true, values[i - 1], 1));
                 }
