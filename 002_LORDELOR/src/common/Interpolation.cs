@@ -7,7 +7,7 @@ namespace LORDELOR.common
 {
     public class Interpolation
     {
-        public enum Style { Single, Looped }
+        public enum Style { Single, Looped, Sine }
         public Style CurrentStyle;
 
 
@@ -24,6 +24,11 @@ namespace LORDELOR.common
         protected int maxCounter;
 
         public float Current;
+
+        /// <summary>
+        /// Sine steps this course evenly and shows it in Current along a half sine wave: slow at Start and End, fast between.
+        /// </summary>
+        protected float course;
 
 
         public bool IsEnded { get { return (this.maxCounter >= this.MaxTime && this.MaxTime > 0) || (this.MaxTime <= 0 && this.Current == this.End); } }
@@ -66,6 +71,7 @@ namespace LORDELOR.common
             this.AddInterval = addInterval;
             this.addCounter = 0;
             this.Current = start;
+            this.course = start;
             this.MaxTime = maxTime;
             this.maxCounter = 0;
         }
@@ -77,6 +83,8 @@ namespace LORDELOR.common
             if (this.addCounter >= this.AddInterval)
             {
                 this.addCounter -= this.AddInterval;
+                if (this.CurrentStyle == Style.Sine)
+                    this.Current = this.course;
                 if (this.End > this.Start)
                 {
                     this.Current += (this.Add > 0) ? this.Add : -this.Add;
@@ -87,6 +95,12 @@ namespace LORDELOR.common
                     this.Current += (this.Add < 0) ? this.Add : -this.Add;
                     this.Current = Math.Max(this.Current, this.End);
                 }
+                if (this.CurrentStyle == Style.Sine)
+                {
+                    this.course = this.Current;
+                    if (this.Current != this.End)
+                        this.Current = this.Start + (this.End - this.Start) * (1f - (float)Math.Cos(Math.PI * (this.course - this.Start) / (this.End - this.Start))) / 2f;
+                }
             }
 
             if (this.MaxTime > 0 && !this.IsEnded)
@@ -96,6 +110,7 @@ namespace LORDELOR.common
         public virtual void reset()
         {
             this.Current = this.Start;
+            this.course = this.Start;
             this.addCounter = 0;
             this.maxCounter = 0;
         }
@@ -119,6 +134,7 @@ namespace LORDELOR.common
         public virtual void setToEnd()
         {
             this.Current = this.End;
+            this.course = this.End;
         }
 
         public virtual Interpolation clone()

@@ -11,7 +11,7 @@ namespace LORDELOR.common
         public int CurrentStage { get { return currentInterpolation; } }
 
 
-        public InterpolationStack(Interpolation[] interpolations)
+        public InterpolationStack(params Interpolation[] interpolations)
         {
             this.interpolations = interpolations;
         }
@@ -23,7 +23,7 @@ namespace LORDELOR.common
             init(Style.Single);
         }
 
-        public InterpolationStack(Style style, float start, float add, float[] targets)
+        public InterpolationStack(Style style, float start, float add, params float[] targets)
         {
             initInterpolations(start, new float[] { add }, Game2D.TimeBetweenTicks, targets);
 
@@ -96,7 +96,7 @@ namespace LORDELOR.common
                 currentInterpolation = Util.forceInt(currentInterpolation + 1, 0, interpolations.Length - 1);
                 refreshProperties();
             }
-            else if (IsEnded && CurrentStyle == Style.Looped)
+            else if (IsEnded && (CurrentStyle == Style.Looped || CurrentStyle == Style.Sine))
                 reset();
         }
 
@@ -122,6 +122,7 @@ namespace LORDELOR.common
             AddInterval = interpolations[currentInterpolation].AddInterval;
             Add = interpolations[currentInterpolation].Add;
             Current = interpolations[currentInterpolation].Start;
+            course = Current;
         }
 
         public override void reset()

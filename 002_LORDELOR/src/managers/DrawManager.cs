@@ -254,6 +254,14 @@ namespace LORDELOR.managers
         }
 
         /// <summary>
+        /// draw a sprite onto the screen colored in white, the draw layer given as an enum value
+        /// </summary>
+        public void drawSprite(Texture2D texture, Vector2 position, Rectangle? source, object layer)
+        {
+            drawSprite(texture, position, source, (int)layer);
+        }
+
+        /// <summary>
         /// draw a sprite onto the screen colored in the given color
         /// </summary>
         /// <param name="texture">texture to draw</param>
@@ -309,6 +317,15 @@ namespace LORDELOR.managers
         }
 
         /// <summary>
+        /// draw a sprite onto the screen with the given parameters, the draw layer given as an enum value
+        /// </summary>
+        public void drawSpriteExt(Texture2D texture, Vector2 position, Rectangle? source,
+            Color color, float rotation, Vector2 origin, Vector2 scale, SpriteEffects spriteEffects, object layer)
+        {
+            drawSpriteExt(texture, position, source, color, rotation, origin, scale, spriteEffects, (int)layer);
+        }
+
+        /// <summary>
         /// draw a text onto the screen
         /// </summary>
         /// <param name="font">font to use for rendering the text</param>
@@ -336,6 +353,14 @@ namespace LORDELOR.managers
         public void drawTextExt(SpriteFont font, string text, Vector2 position, Color color, float rotation, Vector2 origin, Vector2 scale, SpriteEffects spriteEffects, int layer)
         {
             drawTasks[layer].Add(new DrawStringParams(font, text, convert(position, layer), color, rotation, origin, scale, spriteEffects));
+        }
+
+        /// <summary>
+        /// draw a text onto the screen, the draw layer given as an enum value
+        /// </summary>
+        public void drawTextExt(SpriteFont font, string text, Vector2 position, Color color, float rotation, Vector2 origin, Vector2 scale, SpriteEffects spriteEffects, object layer)
+        {
+            drawTextExt(font, text, position, color, rotation, origin, scale, spriteEffects, (int)layer);
         }
 
         /// <summary>

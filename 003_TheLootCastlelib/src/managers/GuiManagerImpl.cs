@@ -1780,7 +1780,7 @@ namespace TheLootCastle.lib.managers
                     effects),
                 new VisualFill3x3(new Visual.BasicProperties((int)DrawManagerImpl.TextureName.Interface, new Rectangle(0, 0, 12, 12), (int)DrawManagerImpl.Layer.Interface_Dialog),
                     effects.clone(), new VisualFill3x3.FillProperties(new Vector2(181, 474), new Point(4, 4), Color.White, 1)),
-                new LORDELOR.managers.input.regions.RegionBox((int)offset.X, (int)offset.Y, 240, 30), Util.Axis.Horicontal, true,
+                new LORDELOR.managers.input.regions.RegionBox((int)offset.X, (int)offset.Y, 240, 30), Util.Axis.X, true,
                 slideMethod, null, -1);
         }
 

@@ -221,7 +221,11 @@ namespace LORDELOR.agent.visual
             Frozen,
             Single,
             Looped,
-            Times
+            Times,
+            Loop = Looped,
+            Repeat = Looped,
+            // plays once and then holds its last frame, like Single
+            FlashbackLoop = Single
         }
     }
 }

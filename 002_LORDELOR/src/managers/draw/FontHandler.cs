@@ -73,6 +73,11 @@ namespace LORDELOR.managers.draw
             return fonts[(int)index];
         }
 
+        public SpriteFont this[object index]
+        {
+            get { return get(index); }
+        }
+
         public SpriteFont getByName(string name)
         {
             for (int i = 0; i < this.fontNames.Length; i++)

@@ -63,7 +63,7 @@ namespace LORDELOR.managers.draw
         /// constructor
         /// </summary>
         /// <param name="shaders">the shaders of this set</param>
-        public ShaderSet(Shader[] shaders)
+        public ShaderSet(params Shader[] shaders)
         {
             this.shaders = shaders;
         }

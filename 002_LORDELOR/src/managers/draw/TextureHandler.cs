@@ -94,6 +94,10 @@ namespace LORDELOR.managers.draw
         {
             return textures[(int)index];
         }
+        public Texture2D this[object index]
+        {
+            get { return get(index); }
+        }
         public Texture2D getSilhouette(object index)
         {
             return silhouettes[(int)index];

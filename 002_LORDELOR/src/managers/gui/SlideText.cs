@@ -3,6 +3,7 @@ using Microsoft.Xna.Framework;
 
 using LORDELOR.managers;
 using LORDELOR.agent;
+using LORDELOR.agent.visual;
 using LORDELOR.common;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -23,6 +24,14 @@ namespace LORDELOR.managers.gui
 			base("slidetext", null, 
                  new BodilyInterface(centerPosition, new Point(1, 1)),
                  new Visual(new Visual.BasicProperties(fontId, text, layer), new Visual.EffectProperties(color)))
+        {
+            init(centerPosition, targetOffset, slidingSpeed);
+        }
+
+        public SlideText(string text, Color color, object fontId, Vector2 centerPosition, Vector2 targetOffset, float slidingSpeed, float maxPopScale, float popSpeed, object layer) :
+			base("slidetext", null,
+                 new BodilyInterface(centerPosition, new Point(1, 1)),
+                 new Visual(new Visual.BasicProperties(fontId, text, layer), new Visual.EffectProperties(color, new VisualEffect[] { new VisualPopEffect(maxPopScale, popSpeed) })))
         {
             init(centerPosition, targetOffset, slidingSpeed);
         }

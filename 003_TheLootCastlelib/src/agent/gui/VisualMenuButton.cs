@@ -1,6 +1,7 @@
 using LORDELOR.agent;
 using LORDELOR.agent.visual;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using TheLootCastle.lib.managers;
 using TheLootCastle.lib.managers.game;
 

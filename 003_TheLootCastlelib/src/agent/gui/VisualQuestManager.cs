@@ -98,7 +98,7 @@ namespace TheLootCastle.lib.agent.gui
 
                 // Draw quest manager background
                 Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
-                                                  pos, new Rectangle?(this.SourceQuestManager));
+                                                  pos, new Rectangle?(this.SourceQuestManager), Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
 
                 /* draw story text area and story quest icons on the story tab */
                 if (showsStoryQuests)
@@ -107,7 +107,7 @@ namespace TheLootCastle.lib.agent.gui
                     Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
                                                       pos + new Vector2(7, 177),
                                                       new Rectangle?(Util.translateRectangle(SourceStoryBackground, new Point(0, SourceStoryBackground.Height * this.page))),
-                                                      Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None);
+                                                      Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
 
                     // Story text
                     const int offset = 25;
@@ -123,7 +123,7 @@ namespace TheLootCastle.lib.agent.gui
                         Manager.DrawManager.drawText(font,
                                                     text,
                                                     pos + new Vector2(162 - size.X / 2f, 0) + currentOffset,
-                                                    new Color(255, 210, 122));
+                                                    new Color(255, 210, 122), this.Layer);
                     }
 
                     // Story Progress
@@ -133,18 +133,18 @@ namespace TheLootCastle.lib.agent.gui
                         Vector2 offsetPos = this.Parent.BodilyPart.Position + new Vector2((SourceIconBackground.Width + 12) * i + 70, 296);
 
                         Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
-                                                          offsetPos, new Rectangle?(SourceIconBackground));
+                                                          offsetPos, new Rectangle?(SourceIconBackground), Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
 
                         var currentQuest = Manager.GameStateManager.Quests.StoryQuests[page * 3 + i];
                         Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Icons),
                                                           offsetPos + new Vector2(14, 13),
-                                                          new Rectangle?(Manager.DrawManager.getIconSource(currentQuest.IconId)));
+                                                          new Rectangle?(Manager.DrawManager.getIconSource(currentQuest.IconId)), Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
        
                         if (currentQuest.CurrentStage >= 0)
                             progess += 1;
 
                         Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
-                                                          offsetPos + new Vector2(16, 35), new Rectangle?(currentQuest.CurrentStage >= 0 ? SourceStarFull : SourceStarEmpty));
+                                                          offsetPos + new Vector2(16, 35), new Rectangle?(currentQuest.CurrentStage >= 0 ? SourceStarFull : SourceStarEmpty), Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
                     }
 
                     // Story Stars
@@ -153,9 +153,9 @@ namespace TheLootCastle.lib.agent.gui
                         Vector2 offsetPos = this.Parent.BodilyPart.Position + new Vector2(290, 298);
 
                         Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
-                                                          offsetPos, new Rectangle?(progess >= 1 ? SourceStarFull : SourceStarEmpty));
+                                                          offsetPos, new Rectangle?(progess >= 1 ? SourceStarFull : SourceStarEmpty), Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
                         Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
-                                                          offsetPos + new Vector2(0, 24), new Rectangle?(progess >= 2 ? SourceStarFull : SourceStarEmpty));
+                                                          offsetPos + new Vector2(0, 24), new Rectangle?(progess >= 2 ? SourceStarFull : SourceStarEmpty), Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
                     }
 
                     // Draw quest tooltip on umlock section
@@ -175,12 +175,12 @@ namespace TheLootCastle.lib.agent.gui
                 // Stat Quests Button
                 Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
                                                   pos + AreaStatQuestOffset + halfStatButtonSourceSize, new Rectangle?(!Manager.GuiManager.MenuOrDialogVisible && Manager.InputManager.isActive(InputManagerImpl.ActionName.QuestManager_StatQuests_Hover) ? SourceStatisticalButtonHighlight : SourceStatisticalButton),
-                                                  Color.White, 0, halfStatButtonSourceSize, new Vector2(this.popEffects[0].Current), SpriteEffects.None);
+                                                  Color.White, 0, halfStatButtonSourceSize, new Vector2(this.popEffects[0].Current), SpriteEffects.None, this.Layer);
 
                 // Story Quests Button
                 Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
                                                   pos + AreaStoryQuestOffset + halfStatButtonSourceSize, new Rectangle?(!Manager.GuiManager.MenuOrDialogVisible && Manager.InputManager.isActive(InputManagerImpl.ActionName.QuestManager_StoryQuests_Hover) ? SourceStoryButtonHighlight : SourceStoryButton),
-                                                  Color.White, 0, halfStatButtonSourceSize, new Vector2(this.popEffects[1].Current), SpriteEffects.None);
+                                                  Color.White, 0, halfStatButtonSourceSize, new Vector2(this.popEffects[1].Current), SpriteEffects.None, this.Layer);
 
                 // Page Arrows
                 Rectangle source = SourceArrowButton;
@@ -190,7 +190,7 @@ namespace TheLootCastle.lib.agent.gui
                     source = SourceArrowButtonHighlight;
 
                 Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface), pos + AreaPageLeftOffset + halfArrowSourceSize, new Rectangle?(source), Color.White,
-                                                  0, halfArrowSourceSize, new Vector2(this.popEffects[2].Current), SpriteEffects.FlipHorizontally);
+                                                  0, halfArrowSourceSize, new Vector2(this.popEffects[2].Current), SpriteEffects.FlipHorizontally, this.Layer);
 
 
                 source = SourceArrowButton;
@@ -200,7 +200,7 @@ namespace TheLootCastle.lib.agent.gui
                     source = SourceArrowButtonHighlight;
 
                 Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface), pos + AreaPageRightOffset + halfArrowSourceSize, new Rectangle?(source), Color.White, 
-                                                  0, halfArrowSourceSize, new Vector2(this.popEffects[3].Current), SpriteEffects.None);
+                                                  0, halfArrowSourceSize, new Vector2(this.popEffects[3].Current), SpriteEffects.None, this.Layer);
 
 
                 // Stat Quests
@@ -226,21 +226,21 @@ namespace TheLootCastle.lib.agent.gui
                             bool showHighlighed = (questManager.FocusedSkull == index) || (questManager.Activated[questIndex]);
                             Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
                                                               pos + AreaSkullOffset[index] + halfSkullSourceSize, new Rectangle?(!Manager.GuiManager.MenuOrDialogVisible && Manager.InputManager.isActive(questManager.SkullHoverActionNames[index]) || showHighlighed ? SourceSkullHighlighted : SourceSkull),
-                                                              Color.White, 0, halfSkullSourceSize, new Vector2(this.popEffects[4 + index].Current), SpriteEffects.None);
+                                                              Color.White, 0, halfSkullSourceSize, new Vector2(this.popEffects[4 + index].Current), SpriteEffects.None, this.Layer);
 
 
                             // Draw Skull Mark
                             var i2 = getSkullMarkIndex(questIndex);
 
                             Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
-                                                              pos + AreaSkullOffset[index], new Rectangle?(Util.translateRectangle(SourceSkullMark, new Point(SourceSkullMark.Width * i2.X, SourceSkullMark.Height * i2.Y))));
+                                                              pos + AreaSkullOffset[index], new Rectangle?(Util.translateRectangle(SourceSkullMark, new Point(SourceSkullMark.Width * i2.X, SourceSkullMark.Height * i2.Y))), Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
 
                             // Draw rating stars
                             int progress = questManager.getQuestProgress(questIndex);
                             for (int k = 0; k < 3; k++)
                             {
                                 Manager.DrawManager.drawSpriteExt(Manager.DrawManager.Textures.get(DrawManagerImpl.TextureName.Interface),
-                                                  pos + AreaSkullOffset[index] + new Vector2(-7 + k * 20, 40), new Rectangle?(progress >= k ? SourceStarFull : SourceStarEmpty));
+                                                  pos + AreaSkullOffset[index] + new Vector2(-7 + k * 20, 40), new Rectangle?(progress >= k ? SourceStarFull : SourceStarEmpty), Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, this.Layer);
                             }
                         }
                     }

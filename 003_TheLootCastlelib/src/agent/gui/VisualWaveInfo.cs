@@ -40,7 +40,7 @@ namespace TheLootCastle.lib.agent.gui
                 Manager.DrawManager.Fonts[DrawManagerImpl.FontName.WaveNumber],
                 waveString,
                 Parent.BodilyPart.Position + new Vector2(-width / 2.0f, 10),
-                Color.White
+                Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, Layer
             );
 
             // Divides NextWaveIn by 1000 and floors it, so 4999 shows 4 and anything below 1000
@@ -53,7 +53,7 @@ namespace TheLootCastle.lib.agent.gui
                 Manager.DrawManager.Fonts[DrawManagerImpl.FontName.NextWaveIn],
                 waveNextString,
                 Parent.BodilyPart.Position + new Vector2(-widthNext / 2.0f, 50),
-                Color.White
+                Color.White, 0, Vector2.Zero, Vector2.One, SpriteEffects.None, Layer
             );
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using LORDELOR;
+using LORDELOR.agent;
 using LORDELOR.common;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;

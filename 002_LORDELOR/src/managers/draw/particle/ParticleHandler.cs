@@ -24,7 +24,7 @@ namespace LORDELOR.managers.draw.particle
         protected ParticleEmitter[] emitters;
 
 
-        public ParticleHandler(IdParticleEmitter[] emitters)
+        public ParticleHandler(params IdParticleEmitter[] emitters)
         {
             this.emitters = new ParticleEmitter[emitters.Length];
             for (int i = 0; i < emitters.Length; i++)

@@ -35,6 +35,11 @@ namespace LORDELOR.managers.draw.particle
 
 
 
+        public ParticleType(object textureId)
+            : this(textureId, null)
+        {
+        }
+
         public ParticleType(object textureId, Rectangle? source)
         {
             this.textureId = (int)textureId;

@@ -27,7 +27,7 @@ namespace LORDELOR.managers.gui.toolbox
 
         public bool Hovered { get { return this.input.Active; } }
        
-        public enum SubEvent { Enter, In, Leave };
+        public enum SubEvent { Enter, In, Leave, Hover = In, Unhover = Leave };
 
         public delegate void HoverMethod(String sender, SubEvent subEvent);
 
