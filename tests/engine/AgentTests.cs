@@ -57,6 +57,13 @@ namespace TheLootCastle.Tests.engine
             agent.update(Frame);
             Assert.False(agent.CollisionablePart.Collided);
             Assert.Equal(new Vector2(-3, 2), agent.BodilyPart.Position);
+
+            // an agent that stands in the wall is not held by it
+            agent.BodilyPart.Position = new Vector2(15, 0);
+            movable.moveRight();
+            agent.update(Frame);
+            Assert.False(agent.CollisionablePart.Collided);
+            Assert.Equal(new Vector2(20, 0), agent.BodilyPart.Position);
         }
 
         [Fact]

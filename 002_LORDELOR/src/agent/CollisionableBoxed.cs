@@ -38,7 +38,8 @@ namespace LORDELOR.agent
 			Rectangle moved = Util.translateRectangle (box, translation);
 			Rectangle other = ((CollisionableBoxed)target.CollisionablePart).CollisionBox;
 
-			if (!moved.Intersects (other))
+			// A target it already overlaps does not hold it: the agent can always leave it
+			if (!moved.Intersects (other) || box.Intersects (other))
 				return null;
 
 			// The border of the target that was hit, seen from where this box came from
@@ -50,18 +51,8 @@ namespace LORDELOR.agent
 				border = Util.Border.Bottom;
 			else if (box.Right <= other.Left)
 				border = Util.Border.Left;
-			else if (box.Left >= other.Right)
-				border = Util.Border.Right;
 			else
-			{
-				// Already overlapping: the shallower overlap tells the side
-				Rectangle overlap = Rectangle.Intersect (moved, other);
-
-				if (overlap.Width >= overlap.Height)
-					border = moved.Center.Y < other.Center.Y ? Util.Border.Top : Util.Border.Bottom;
-				else
-					border = moved.Center.X < other.Center.X ? Util.Border.Left : Util.Border.Right;
-			}
+				border = Util.Border.Right;
 
 			return new CollisionResult (target, border);
 		}
