@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using LORDELOR;
+using TheLootCastle;
+using TheLootCastle.lib.managers;
+using Xunit;
+
+namespace TheLootCastle.Tests.game
+{
+    // Owns the one Game1 of the test run, on a thread of its own (its GL context belongs to that thread),
+    // and steps it as MonoGame's own loop does: the window's events, then one frame. Input comes from the
+    // X server (xdotool), as a player's would; the tests run under Xvfb.
+    public sealed class GameFixture : IDisposable
+    {
+        readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        readonly Thread thread;
+        object platform;
+        MethodInfo pollEvents;
+        string window;
+
+        public Game1 Game { get; private set; }
+
+        public GameFixture()
+        {
+            thread = new Thread(() => { foreach (var action in work.GetConsumingEnumerable()) action(); });
+            thread.IsBackground = true;
+            thread.Start();
+            Run(() =>
+            {
+                // the game reads and writes its files relative to its folder
+                Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+                File.Delete("settings.xml");
+                if (Directory.Exists(Path.Combine("Content", "save")))
+                    Directory.Delete(Path.Combine("Content", "save"), true);
+                start();
+            });
+        }
+
+        void start()
+        {
+            Game = new Game1();
+            Game.RunOneFrame();
+            platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+            pollEvents = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
+            // Game.Run shows the window before its first frame
+            var show = (Delegate)typeof(Game).Assembly.GetType("Sdl+Window").GetField("Show").GetValue(null);
+            show.DynamicInvoke(Game.Window.Handle);
+            window = xdo("search --sync --name .").Split('\n')[0];
+        }
+
+        // Closes the game as the window's close button does (its exit handlers run) and starts it anew
+        public void Restart()
+        {
+            Run(() =>
+            {
+                Game.Exit();
+                Game.RunOneFrame();
+                Game.Dispose();
+                start();
+            });
+        }
+
+        public void Frames(int count)
+        {
+            Run(() =>
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    pollEvents.Invoke(platform, null);
+                    Game.RunOneFrame();
+                }
+            });
+        }
+
+        // Steps frames until the condition holds, at most the given count; returns whether it held
+        public bool FramesUntil(Func<bool> condition, int maxFrames)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (Get(condition))
+                    return true;
+                Frames(1);
+            }
+            return Get(condition);
+        }
+
+        public GameStateManagerImpl.ProgramState State
+        {
+            get { return Get(() => Manager.GameStateManager.CurrentProgramState); }
+        }
+
+        // Back at the title screen: the intro skipped, a running session ended, no dialog open
+        public void ToTitleScreen()
+        {
+            if (State == GameStateManagerImpl.ProgramState.Intro)
+                Press("space");
+            if (State == GameStateManagerImpl.ProgramState.Playing)
+                Run(() => Manager.GameStateManager.endGameSession(Game2D.CurrentGameTime));
+            Run(() => Manager.GuiManager.hideDialog());
+            Assert.True(FramesUntil(() => State == GameStateManagerImpl.ProgramState.MainMenu
+                && Manager.GuiManager.BlackOverlay.Current == 0, 600));
+        }
+
+        // A new session begun with the title screen's Start button, the tutorial on or off
+        public void NewSession(bool tutorial)
+        {
+            ToTitleScreen();
+            Run(() => Manager.Opts.Tutorial = tutorial);
+            Click(384, 490);
+            Assert.Equal(GameStateManagerImpl.ProgramState.Playing, State);
+        }
+
+        public void Press(string key)
+        {
+            xdo("keydown " + key);
+            Frames(2);
+            xdo("keyup " + key);
+            Frames(2);
+        }
+
+        // x and y on the game's screen
+        public void MoveMouse(int x, int y)
+        {
+            xdo("mousemove --window " + window + " " + x + " " + y);
+            Frames(2);
+        }
+
+        public void Click(int x, int y)
+        {
+            MoveMouse(x, y);
+            xdo("mousedown 1");
+            Frames(2);
+            xdo("mouseup 1");
+            Frames(2);
+        }
+
+        public void Drag(int fromX, int fromY, int toX, int toY)
+        {
+            MoveMouse(fromX, fromY);
+            xdo("mousedown 1");
+            Frames(3);
+            MoveMouse((fromX + toX) / 2, (fromY + toY) / 2);
+            MoveMouse(toX, toY);
+            xdo("mouseup 1");
+            Frames(3);
+        }
+
+        static string xdo(string args)
+        {
+            var process = Process.Start(new ProcessStartInfo("xdotool", args) { RedirectStandardOutput = true });
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output.Trim();
+        }
+
+        public void Run(Action action)
+        {
+            Get<object>(() => { action(); return null; });
+        }
+
+        public T Get<T>(Func<T> function)
+        {
+            if (Thread.CurrentThread == thread)
+                return function();
+            T result = default(T);
+            ExceptionDispatchInfo error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                work.Add(() =>
+                {
+                    try { result = function(); }
+                    catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            error?.Throw();
+            return result;
+        }
+
+        public void Dispose()
+        {
+            Run(() => Game.Dispose());
+            work.CompleteAdding();
+        }
+    }
+
+    [CollectionDefinition("game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+}
