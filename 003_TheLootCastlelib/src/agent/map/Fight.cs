@@ -283,7 +283,7 @@ namespace TheLootCastle.lib.agent.map
                 // Reset block counter
                 blockCounter -=
                     (int)logical.getPropertyValue(
-                        Property.PropertyName.AttackSpeed);
+                        Property.PropertyName.BlockingCooldown);
 
                 // Signal a block
                 logical.notifyUnitEvent(
