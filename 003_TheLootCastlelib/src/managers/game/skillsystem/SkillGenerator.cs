@@ -488,7 +488,7 @@ namespace TheLootCastle.lib.managers.game.skillsystem {
 				} ),
 				new SkillTemplate(6, "Lightweight Wood", 22, "This special processing of wood used for the shields allow faster reactions.", "Increases attack speed and blocking chance, but decreases the blocked damage of the skeletons (all statically).", 0, new bool[5]{true,true,true,true,true}, 1000, Skill.Rarity.White, new EffectTemplate[] {
 					new PropertyModifierEffectTemplate( "Attack Speed Bonus", "+AttackSpeed", 22, EffectInstance.VisibleInEffectBar.NotVisible, Property.PropertyName.AttackSpeed, new EffectTemplateBounds(-50.0f,-60.0f,-120.0f,-150.0f), EffectInstance.Percentage.Static ),
-					new PropertyModifierEffectTemplate( "Blocking Chance Bonus", "+BlockChance", 22, EffectInstance.VisibleInEffectBar.NotVisible, Property.PropertyName.HitChance, new EffectTemplateBounds(0.01f,0.05f,0.15f,0.20f), EffectInstance.Percentage.Static ),
+					new PropertyModifierEffectTemplate( "Blocking Chance Bonus", "+BlockChance", 22, EffectInstance.VisibleInEffectBar.NotVisible, Property.PropertyName.BlockingChance, new EffectTemplateBounds(0.01f,0.05f,0.15f,0.20f), EffectInstance.Percentage.Static ),
 					new PropertyModifierEffectTemplate( "Blocking Reduction Penalty", "-Reduction", 22, EffectInstance.VisibleInEffectBar.NotVisible, Property.PropertyName.BlockingDamage, new EffectTemplateBounds(-0.05f,-0.065f,-0.45f,-0.55f), EffectInstance.Percentage.Static )
 				} ),
 				new SkillTemplate(7, "Defensive Lesson", 23, "Short instruction to use... this damn shield.", "Increases the blocking chance of the skeletons statically.", 0, new bool[5]{true,true,true,true,true}, 1000, Skill.Rarity.White, new EffectTemplate[] {
