@@ -184,6 +184,13 @@ namespace TheLootCastle.Tests.game
             return result;
         }
 
+        // Types lowercase letters and digits key by key
+        public void Type(string text)
+        {
+            foreach (char c in text)
+                Press(c.ToString());
+        }
+
         public void Dispose()
         {
             Run(() => Game.Dispose());

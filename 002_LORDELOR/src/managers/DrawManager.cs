@@ -505,7 +505,8 @@ namespace LORDELOR.managers
                     RasterizerState.CullNone, null, Resolution.getTransformationMatrix());
 
                 // set backgroundcolor
-                Game2D.graphics.GraphicsDevice.Clear(backgroundColor);
+                if (!restart)
+                    Game2D.graphics.GraphicsDevice.Clear(backgroundColor);
             }
             else
             {

@@ -545,8 +545,11 @@ namespace TheLootCastle.lib.managers
             // Update switch of music state
             if (BlackOverlay.Active && BlackOverlay.Label == (int)TransitionLabels.IntroToMainMenu && BlackOverlay.CurrentTransitionStage >= 1)
             {
-                Manager.DrawManager.Shaders.deactivateShader();
-                Manager.DrawManager.Shaders.activateShader(DrawManagerImpl.ShaderType.ColorChange);
+                if (Manager.DrawManager.Shaders != null)
+                {
+                    Manager.DrawManager.Shaders.deactivateShader();
+                    Manager.DrawManager.Shaders.activateShader(DrawManagerImpl.ShaderType.ColorChange);
+                }
                 Manager.GameStateManager.notifyIntroEnd();
             }
             
