@@ -127,6 +127,21 @@ namespace TheLootCastle.Tests.game
             Assert.False(menuActive());
         }
 
+        [Fact]
+        public void ExitDuringTheTutorialEndsTheSessionAndANewOneStarts()
+        {
+            game.NewSession(true);
+            game.Press("Escape");
+            game.Click(384, 404);
+            game.Click(384, 456);
+            Assert.True(game.FramesUntil(() => game.State == GameStateManagerImpl.ProgramState.MainMenu
+                && game.Get(() => Manager.GuiManager.BlackOverlay.Current) == 0, 300));
+            game.Click(384, 490);
+            game.Frames(10);
+            Assert.Equal(GameStateManagerImpl.ProgramState.Playing, game.State);
+            Assert.False(menuActive());
+        }
+
         void killKing()
         {
             game.Run(() =>

@@ -616,6 +616,7 @@ namespace TheLootCastle.lib.managers
                     // Return to the title screen
                     GameMenu.show(); // Already at the end of the last question dialog
                     Manager.GameStateManager.endGameSession(gameTime);
+                    return; // The session has ended: none of its parts is updated any more
                 }
 
                 // Dialog inputs
