@@ -142,7 +142,7 @@ namespace TheLootCastle.lib.managers.game
             {
                 if (CanRotateSkills)
                 {
-                    Manager.GuiManager.clearDraggedSkill();
+                    Manager.GuiManager.resetDraggedSkill();
                     Manager.SoundManager.play(SoundManagerImpl.SoundNames.GenerateSkill);
 
                     if (roomId == 0)
