@@ -140,13 +140,15 @@ namespace TheLootCastle.Tests.game
             Frames(2);
         }
 
+        // The game sees no pointer warps (MoveMouse) while a button is held: the pointer travels by
+        // relative motion and rests on the target before the release
         public void Drag(int fromX, int fromY, int toX, int toY)
         {
             MoveMouse(fromX, fromY);
             xdo("mousedown 1");
             Frames(3);
-            MoveMouse((fromX + toX) / 2, (fromY + toY) / 2);
-            MoveMouse(toX, toY);
+            xdo("mousemove_relative -- " + (toX - fromX) + " " + (toY - fromY));
+            Frames(4);
             xdo("mouseup 1");
             Frames(3);
         }

@@ -57,19 +57,6 @@ namespace TheLootCastle.Tests.game
             Process.Start("xdotool", args).WaitForExit();
         }
 
-        // The game sees no pointer warps (MoveMouse) while a button is held: the pointer travels by
-        // relative motion and rests on the target before the release
-        void drag(int fromX, int fromY, int toX, int toY)
-        {
-            game.MoveMouse(fromX, fromY);
-            xdo("mousedown 1");
-            game.Frames(3);
-            xdo("mousemove_relative -- " + (toX - fromX) + " " + (toY - fromY));
-            game.Frames(4);
-            xdo("mouseup 1");
-            game.Frames(3);
-        }
-
         // The second press must follow the first release within InputMouse.ClickLockTime of game time:
         // one xdotool takes the presses from its input (its answer to getmouselocation telling each
         // is done), and the frames between them go undrawn, as a drawn frame under Xvfb takes ~40 ms
@@ -145,7 +132,7 @@ namespace TheLootCastle.Tests.game
             Assert.Equal(before - skill.BuyPrice, money);
             skill = game.Get(() => lottery.getOffering(1));
             before = money;
-            drag(350, 517, 426, 578);
+            game.Drag(350, 517, 426, 578);
             Assert.Same(skill, game.Get(() => inventory.getSlotContent(3)));
             Assert.Equal(before - skill.BuyPrice, money);
 
@@ -154,7 +141,7 @@ namespace TheLootCastle.Tests.game
             doubleClick(413, 517);
             Assert.True(game.Get(() => privateField<List<SlideText>>(Manager.GuiManager, "currentSlideTextes")
                 .Any(text => text.Text == "Not enough money!")));
-            drag(413, 517, 471, 578);
+            game.Drag(413, 517, 471, 578);
             Assert.Same(skill, game.Get(() => lottery.getOffering(2)));
             Assert.False(game.Get(() => inventory.hasSlotContent(1) || inventory.hasSlotContent(4)));
         }
@@ -167,7 +154,7 @@ namespace TheLootCastle.Tests.game
             openRoom(0);
             game.Press("e");
             var skill = game.Get(() => room(0).Lottery.getOffering(0));
-            drag(287, 517, 291, 578);
+            game.Drag(287, 517, 291, 578);
             game.MoveMouse(291, 578);
             xdo("mousedown 1");
             game.Frames(3);
@@ -191,11 +178,11 @@ namespace TheLootCastle.Tests.game
             var tree = room(3).SkillTree;
             game.Press("e");
             var skill = game.Get(() => lottery.getOffering(0));
-            drag(287, 517, 291, 578);
-            drag(291, 578, 381, 578);
+            game.Drag(287, 517, 291, 578);
+            game.Drag(291, 578, 381, 578);
             Assert.Same(skill, game.Get(() => inventory.getSlotContent(2)));
             Assert.False(game.Get(() => inventory.hasSlotContent(0)));
-            drag(381, 578, 350, 128);
+            game.Drag(381, 578, 350, 128);
             Assert.Same(skill, game.Get(() => tree.getSlotContent(0)));
 
             int points = game.Get(() => Manager.GameStateManager.CurrentGameState.SkillPoints);
@@ -215,12 +202,12 @@ namespace TheLootCastle.Tests.game
                 high = game.Get(() => Enumerable.Range(0, 3).Select(lottery.getOffering).FirstOrDefault(offer => offer.Level >= 2 && offer.Level <= 5));
             }
             int from = game.Get(() => Enumerable.Range(0, 3).First(i => lottery.getOffering(i) == high));
-            drag(287 + 63 * from, 517, 336, 578);
+            game.Drag(287 + 63 * from, 517, 336, 578);
             int line = high.Level - 1;
-            drag(336, 578, 415, 128 + 75 * (line - 1));
+            game.Drag(336, 578, 415, 128 + 75 * (line - 1));
             Assert.Same(high, game.Get(() => inventory.getSlotContent(1)));
             Assert.False(game.Get(() => tree.hasSlotContent(3 * line - 2)));
-            drag(336, 578, 415, 128 + 75 * line);
+            game.Drag(336, 578, 415, 128 + 75 * line);
             Assert.Same(high, game.Get(() => tree.getSlotContent(3 * line + 1)));
 
             setPrivate(tree, "rankSum", 25);
@@ -233,9 +220,9 @@ namespace TheLootCastle.Tests.game
 
             game.Press("e");
             skill = game.Get(() => lottery.getOffering(0));
-            drag(287, 517, 291, 578);
+            game.Drag(287, 517, 291, 578);
             before = money;
-            drag(291, 578, 566, 601);
+            game.Drag(291, 578, 566, 601);
             Assert.False(game.Get(() => inventory.hasSlotContent(0)));
             Assert.Equal(before + skill.SellPrice, money);
         }
