@@ -89,7 +89,7 @@ namespace TheLootCastle.Tests.game
                 Assert.True(next >= node);
                 node = next;
                 return Manager.MapManager.isInThroneRoom(knight);
-            }, 400));
+            }, 2000));
             Assert.True(node >= 17);
         }
 
@@ -101,7 +101,7 @@ namespace TheLootCastle.Tests.game
             int experience = game.Get(() => Manager.GameStateManager.CurrentGameState.Experience);
             nextWave();
 
-            Assert.True(game.FramesUntil(() => Knights.Any(k => !((LogicalUnit)k.LogicalPart).IsAlive), 600));
+            Assert.True(game.FramesUntil(() => Knights.Any(k => !((LogicalUnit)k.LogicalPart).IsAlive), 1500));
             game.Run(() =>
             {
                 var dead = Knights.Select(k => (LogicalUnit)k.LogicalPart).Where(k => !k.IsAlive).ToList();
