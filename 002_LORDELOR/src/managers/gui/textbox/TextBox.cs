@@ -263,7 +263,7 @@ namespace LORDELOR.managers.gui.textbox
 
         private void updateProgress()
         {
-            if (progressable && !IsFullyProgressed)
+            if (progressable)
             {
                 int numTillNow = 0;
 

@@ -1,0 +1,359 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using LORDELOR;
+using LORDELOR.agent;
+using LORDELOR.agent.visual;
+using LORDELOR.managers.gui;
+using LORDELOR.managers.gui.textbox;
+using LORDELOR.managers.input;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using TheLootCastle.lib.agent.gui;
+using TheLootCastle.lib.agent.gui.skillmenu;
+using TheLootCastle.lib.agent.map;
+using TheLootCastle.lib.managers;
+using TheLootCastle.lib.managers.game;
+using TheLootCastle.lib.managers.game.skillsystem;
+using Xunit;
+
+namespace TheLootCastle.Tests.game
+{
+    [Collection("game")]
+    public class QuestsTutorialUnitsTests
+    {
+        readonly GameFixture game;
+
+        public QuestsTutorialUnitsTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        GuiQuestManager quests
+        {
+            get { return game.Get(() => Manager.GuiManager.Quests); }
+        }
+
+        [Fact]
+        public void TheQuestButtonOpensTheLedgerWSwitchesTheArrowsPageAndTabCloses()
+        {
+            game.NewSession(false);
+            click(738, 738);
+            Assert.True(game.FramesUntil(() => quests.IsFullyShown, 120));
+            Assert.True(game.Get(() => quests.ShowsStoryQuests));
+
+            press("w", Keys.W);
+            Assert.False(game.Get(() => quests.ShowsStoryQuests));
+            click(550, 417);
+            Assert.Equal(1, game.Get(() => quests.StatPage));
+            click(220, 420);
+            Assert.Equal(0, game.Get(() => quests.StatPage));
+
+            press("Tab", Keys.Tab);
+            Assert.True(game.FramesUntil(() => !quests.IsVisible, 120));
+        }
+
+        [Fact]
+        public void ACompletedQuestShowsItsMessageAndItsCheatPaysAfterConfirmation()
+        {
+            game.NewSession(false);
+            var quest = game.Get(() => Manager.GameStateManager.Quests.NonStoryQuests[10]); // money spent, +1000 money at start
+            try
+            {
+                game.Run(() => quest.CondsPerStage[0].Progress = quest.CondsPerStage[0].Best = quest.CondsPerStage[0].Target - 1);
+                openBarracks();
+                press("e", Keys.E);
+                Assert.Equal(0, game.Get(() => quest.CurrentStage));
+
+                click(600, 30);
+                Assert.True(game.FramesUntil(() => quests.IsFullyShown, 120));
+                Assert.False(game.Get(() => quests.ShowsStoryQuests));
+
+                int money = game.Get(() => Manager.GameStateManager.CurrentGameState.Money);
+                click(420, 446);
+                Assert.Equal((int)GuiManagerImpl.DialogLabels.ActivateCheats, game.Get(() => Manager.GuiManager.CurrentDialog.Identifier));
+                Assert.False(game.Get(() => quests.CheatsActive));
+
+                game.Frames(30);
+                click(323, 468);
+                Assert.True(game.FramesUntil(() => !Manager.GuiManager.DialogVisible, 60));
+                Assert.True(game.Get(() => quests.Activated[10] && quests.CheatsActive));
+                Assert.Equal(money + 1000, game.Get(() => Manager.GameStateManager.CurrentGameState.Money));
+            }
+            finally
+            {
+                game.Run(() =>
+                {
+                    quests.Activated[10] = quests.WasActivated[10] = false;
+                    foreach (var condition in quest.CondsPerStage)
+                        condition.Progress = condition.Best = 0;
+                });
+            }
+        }
+
+        [Fact]
+        public void ACheatWantsItsFirstStarAndCancelLeavesItOff()
+        {
+            game.NewSession(false);
+            var quest = game.Get(() => Manager.GameStateManager.Quests.NonStoryQuests[7]); // damage healed, +100% skeleton health
+            try
+            {
+                press("Tab", Keys.Tab);
+                Assert.True(game.FramesUntil(() => quests.IsFullyShown, 120));
+                press("w", Keys.W);
+
+                click(490, 376);
+                Assert.False(game.Get(() => Manager.GuiManager.DialogVisible));
+
+                game.Run(() => quest.CondsPerStage[0].Best = quest.CondsPerStage[0].Target);
+                click(490, 376);
+                game.Frames(30);
+                click(444, 468);
+                Assert.True(game.FramesUntil(() => !Manager.GuiManager.DialogVisible, 60));
+                Assert.False(game.Get(() => quests.Activated[7] || quests.CheatsActive));
+
+                Agent skeleton = game.Get(() => Manager.MapManager.Units.First(unit => unit != Manager.MapManager.SkeletonKing));
+                float health = game.Get(() => ((LogicalUnit)skeleton.LogicalPart).getPropertyValue(Property.PropertyName.Health));
+                click(490, 376);
+                game.Frames(30);
+                click(323, 468);
+                Assert.Equal(2 * health, game.Get(() => ((LogicalUnit)skeleton.LogicalPart).getPropertyValue(Property.PropertyName.Health)));
+            }
+            finally
+            {
+                game.Run(() =>
+                {
+                    quests.Activated[7] = quests.WasActivated[7] = false;
+                    foreach (var condition in quest.CondsPerStage)
+                        condition.Progress = condition.Best = 0;
+                });
+            }
+        }
+
+        [Fact]
+        public void ADialogShowsItsTextToTheLastCharacter()
+        {
+            game.Run(() =>
+            {
+                var text = new TextSection("Continue?", Color.White, Manager.DrawManager.Fonts[DrawManagerImpl.FontName.Tutorial], 350, 8, 0, 5, true, true, true);
+                var box = Dialog.generateDialogTextBox(new List<TextSection> { text }, Manager.DrawManager.Fonts[DrawManagerImpl.FontName.Tutorial], 350,
+                    new VisualEffect[] { new VisualFadeEffect(0.09f, false) }, (int)DrawManagerImpl.Layer.Interface_Dialog);
+                box.update(Game2D.CurrentGameTime);
+                Assert.True(box.IsFullyProgressed);
+                Assert.Equal("Continue?", text.CurrentProgressText);
+            });
+        }
+
+        [Fact]
+        public void OkayWalksTheTutorialAlongThePlayersSteps()
+        {
+            game.NewSession(true);
+            var tutorial = game.Get(() => Manager.GuiManager.Tutorial);
+            Assert.True(game.Get(() => tutorial.Active));
+            click(334, 295);
+            // the twelfth press lands on the slide that waits for the barracks to be opened
+            for (int i = 0; i < 12; i++)
+                press("space", Keys.Space);
+            Assert.False(game.Get(() => tutorial.forceSkillTree()));
+            Assert.True(game.Get(() => Manager.GameStateManager.Paused));
+
+            var room = game.Get(() => Manager.GameStateManager.CurrentGameState.Rooms[0]);
+            openBarracks();
+            Assert.True(game.Get(() => tutorial.forceSkillTree()));
+            int money = game.Get(() => Manager.GameStateManager.CurrentGameState.Money);
+            click(481, 516);
+            Assert.True(game.Get(() => Manager.GameStateManager.CurrentGameState.Money < money));
+            drag(288, 518, 350, 128);
+            Assert.True(game.Get(() => room.SkillTree.hasSlotContent(0)));
+            for (int i = 0; i < 5; i++)
+                click(350, 128);
+            Assert.Equal(5, game.Get(() => room.SkillTree.getSlotRank(0)));
+
+            for (int i = 0; i < 7; i++)
+                press("space", Keys.Space);
+            Assert.True(game.Get(() => tutorial.IsLastSlide && Manager.GameStateManager.Paused));
+            press("space", Keys.Space);
+            Assert.False(game.Get(() => tutorial.Active || Manager.GameStateManager.Paused || Manager.Opts.Tutorial));
+        }
+
+        [Fact]
+        public void SkipClosesTheTutorialAndItStaysClosed()
+        {
+            game.NewSession(true);
+            click(444, 295);
+            Assert.False(game.Get(() => Manager.GuiManager.Tutorial.Active || Manager.Opts.Tutorial));
+            Assert.True(game.Get(() => Manager.ScreenManager.PlayerCameraMovementEnabled));
+
+            game.ToTitleScreen();
+            click(384, 490);
+            Assert.False(game.Get(() => Manager.GuiManager.Tutorial.Active));
+        }
+
+        [Fact]
+        public void UnitsAreSelectedByClickAndQAltShowsAllHealthBarsF10HidesTheHud()
+        {
+            game.NewSession(false);
+            var effectBar = game.Get(() => (GuiEffectBar)typeof(GuiManagerImpl).GetField("guiEffectBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Manager.GuiManager));
+            Agent king = game.Get(() => Manager.MapManager.SkeletonKing);
+            Agent skeleton = game.Get(() => Manager.MapManager.Units.First(unit => unit != king));
+
+            press("q", Keys.Q);
+            Assert.True(game.Get(() => selected(king) && effectBar.Visible));
+            press("q", Keys.Q);
+            Assert.False(game.Get(() => selected(king) || effectBar.Visible));
+
+            hold("Alt_L", Keys.LeftAlt, true);
+            Assert.True(game.Get(() => Manager.MapManager.Units.All(selected)));
+            hold("Alt_L", Keys.LeftAlt, false);
+            Assert.False(game.Get(() => Manager.MapManager.Units.Any(selected)));
+
+            press("F10", Keys.F10);
+            Assert.False(game.Get(() => Manager.GuiManager.InterfaceVisible));
+            press("F10", Keys.F10);
+            Assert.True(game.Get(() => Manager.GuiManager.InterfaceVisible));
+
+            press("space", Keys.Space);
+            press("space", Keys.Space);
+            Point position = game.Get(() => (skeleton.BodilyPart.Center - Manager.ScreenManager.Camera).ToPoint());
+            click(position.X, position.Y);
+            Agent clicked = game.Get(() => Manager.MapManager.Units.Single(selected));
+            Assert.True(game.Get(() => clicked.BodilyPart.Body.Contains(position + Manager.ScreenManager.Camera.ToPoint()) && effectBar.Visible));
+        }
+
+        [Fact]
+        public void TheCursorAtTheTopOrBottomEdgeMovesTheCamera()
+        {
+            game.NewSession(false);
+            game.Run(() => Manager.ScreenManager.setScreen(new Point(768, 600), false));
+            try
+            {
+                moveMouse(384, 590);
+                Assert.True(game.FramesUntil(() => Manager.ScreenManager.Camera.Y == 168, 300));
+                moveMouse(384, 300);
+                game.Frames(5);
+                Assert.Equal(168, game.Get(() => Manager.ScreenManager.CameraTarget.Y));
+                moveMouse(384, 10);
+                Assert.True(game.FramesUntil(() => Manager.ScreenManager.Camera.Y == 0, 300));
+            }
+            finally
+            {
+                game.Run(() => Manager.ScreenManager.setScreen(new Point(768, 768), false));
+            }
+        }
+
+        [Fact]
+        public void ContentPacksAddTheirSkillsAndMarkTheSessionAsCustomContent()
+        {
+            game.ToTitleScreen();
+            string folder = Path.Combine("Content", "skills");
+            int originals = game.Get(() => Manager.GameStateManager.SkillGen.tempSkillTemplates.Count);
+            try
+            {
+                game.Run(() =>
+                {
+                    var pack = new ContentPack(Path.Combine(folder, "test_pack.xml"), "Test", "Tests", 1);
+                    var template = Manager.GameStateManager.SkillGen.tempSkillTemplates[0];
+                    pack.Skills = new[] { new SkillTemplate(1000, "Pack Skill", template.IconId, "", "", 0, template.TargetRooms, 1000, Skill.Rarity.White, template.EffectTemplates) };
+                    using (var writer = new StreamWriter(pack.Identifier))
+                        ContentPackManager.Serializer.Serialize(writer, pack);
+                    File.WriteAllText(Path.Combine(folder, "broken_pack.xml"), "<ContentPack><Skills>");
+                });
+                game.Restart();
+                Assert.Equal(originals + 1, game.Get(() => Manager.GameStateManager.SkillGen.tempSkillTemplates.Count));
+                Assert.Equal("Pack Skill", game.Get(() => Manager.GameStateManager.SkillGen.tempSkillTemplates.Last().Name));
+                Assert.Contains("There is an error in XML document", game.Get(() => Manager.DebugManager.DebugText));
+
+                game.NewSession(false);
+                press("Escape", Keys.Escape);
+                game.Frames(30);
+                click(384, 404);
+                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, game.Get(() => Manager.GuiManager.CurrentDialog.Identifier));
+
+                game.ToTitleScreen();
+                game.Run(() => Manager.Opts.LoadOriginalSkills = false);
+                game.Restart();
+                game.NewSession(false);
+                openBarracks();
+                press("e", Keys.E);
+                var lottery = game.Get(() => Manager.GameStateManager.CurrentGameState.Rooms[0].Lottery);
+                Assert.All(game.Get(() => new[] { 0, 1, 2 }.Select(i => lottery.getOffering(i).Name).ToList()), name => Assert.Equal("Pack Skill", name));
+            }
+            finally
+            {
+                game.ToTitleScreen();
+                File.Delete(Path.Combine(folder, "test_pack.xml"));
+                File.Delete(Path.Combine(folder, "broken_pack.xml"));
+                game.Run(() => Manager.Opts.LoadOriginalSkills = true);
+                game.Restart();
+            }
+        }
+
+        void openBarracks()
+        {
+            var menus = game.Get(() => (GuiSkillMenuManager)typeof(GuiManagerImpl).GetField("guiSkillMenuManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Manager.GuiManager));
+            press("1", Keys.D1);
+            Assert.True(game.FramesUntil(() => menus.IsOneMenuInteractive, 180));
+        }
+
+        static bool selected(Agent unit)
+        {
+            return ((VisualUnit)unit.VisualPart).IsSelected;
+        }
+
+        // The fixture's input, each step waiting until the game has seen it: on a busy machine the X server
+        // delivers late, and a press and release read in one frame would be lost
+        void hold(string key, Keys k, bool down)
+        {
+            xdo((down ? "keydown " : "keyup ") + key);
+            Assert.True(game.FramesUntil(() => Keyboard.GetState().IsKeyDown(k) == down, 60));
+            game.Frames(1);
+        }
+
+        void press(string key, Keys k)
+        {
+            hold(key, k, true);
+            hold(key, k, false);
+        }
+
+        void moveMouse(int x, int y)
+        {
+            game.MoveMouse(x, y);
+            Assert.True(game.FramesUntil(() => MouseHandler.MousePosition == new Vector2(x, y), 60));
+        }
+
+        void button(bool down)
+        {
+            xdo(down ? "mousedown 1" : "mouseup 1");
+            Assert.True(game.FramesUntil(() => MouseHandler.MouseButtonLeftPressed == down, 60));
+            game.Frames(1);
+        }
+
+        void click(int x, int y)
+        {
+            moveMouse(x, y);
+            button(true);
+            button(false);
+        }
+
+        // While a button is held the game reads the pointer anew only on relative motion; a press within
+        // 100 ms of a click before would count as a double-click
+        void drag(int fromX, int fromY, int toX, int toY)
+        {
+            game.Frames(10);
+            moveMouse(fromX, fromY);
+            button(true);
+            game.Frames(3);
+            xdo("mousemove_relative -- " + (toX - fromX) + " " + (toY - fromY));
+            Assert.True(game.FramesUntil(() => MouseHandler.MousePosition == new Vector2(toX, toY), 60));
+            game.Frames(3);
+            button(false);
+        }
+
+        static void xdo(string args)
+        {
+            Process.Start("xdotool", args).WaitForExit();
+        }
+    }
+}
