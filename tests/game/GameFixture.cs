@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using LORDELOR.managers.input;
 using LORDELOR;
 using TheLootCastle;
 using TheLootCastle.lib.managers;
@@ -116,41 +118,54 @@ namespace TheLootCastle.Tests.game
             Assert.Equal(GameStateManagerImpl.ProgramState.Playing, State);
         }
 
+        // Each input waits until the game has seen it: on a busy machine the X server delivers late,
+        // and a press and its release read in one frame would be lost
+        void input(string action, Func<bool> seen)
+        {
+            xdo(action);
+            Assert.True(FramesUntil(seen, 60));
+            Frames(1);
+        }
+
+        public void Hold(string key, bool down)
+        {
+            input((down ? "keydown " : "keyup ") + key, () => Keyboard.GetState().GetPressedKeyCount() > 0 == down);
+        }
+
         public void Press(string key)
         {
-            xdo("keydown " + key);
-            Frames(2);
-            xdo("keyup " + key);
-            Frames(2);
+            Hold(key, true);
+            Hold(key, false);
         }
 
         // x and y on the game's screen
         public void MoveMouse(int x, int y)
         {
             xdo("mousemove --window " + window + " " + x + " " + y);
+            Assert.True(FramesUntil(() => MouseHandler.MousePosition == new Vector2(x, y), 60));
             Frames(2);
         }
 
         public void Click(int x, int y)
         {
             MoveMouse(x, y);
-            xdo("mousedown 1");
-            Frames(2);
-            xdo("mouseup 1");
-            Frames(2);
+            input("mousedown 1", () => MouseHandler.MouseButtonLeftPressed);
+            input("mouseup 1", () => !MouseHandler.MouseButtonLeftPressed);
         }
 
-        // The game sees no pointer warps (MoveMouse) while a button is held: the pointer travels by
-        // relative motion and rests on the target before the release
+        // The game sees no pointer warps while a button is held: the pointer travels by relative motion
+        // and rests on the target before the release. A press within 100 ms of a click before would count
+        // as a double-click.
         public void Drag(int fromX, int fromY, int toX, int toY)
         {
+            Frames(10);
             MoveMouse(fromX, fromY);
-            xdo("mousedown 1");
+            input("mousedown 1", () => MouseHandler.MouseButtonLeftPressed);
             Frames(3);
             xdo("mousemove_relative -- " + (toX - fromX) + " " + (toY - fromY));
-            Frames(4);
-            xdo("mouseup 1");
+            Assert.True(FramesUntil(() => MouseHandler.MousePosition == new Vector2(toX, toY), 60));
             Frames(3);
+            input("mouseup 1", () => !MouseHandler.MouseButtonLeftPressed);
         }
 
         static string xdo(string args)
@@ -195,7 +210,7 @@ namespace TheLootCastle.Tests.game
 
         public void Dispose()
         {
-            Run(() => Game.Dispose());
+            // the game is not disposed: SDL's shutdown sometimes hangs under Xvfb, and the process ends anyway
             work.CompleteAdding();
         }
     }

@@ -40,18 +40,18 @@ namespace TheLootCastle.Tests.game
         public void TheQuestButtonOpensTheLedgerWSwitchesTheArrowsPageAndTabCloses()
         {
             game.NewSession(false);
-            click(738, 738);
+            game.Click(738, 738);
             Assert.True(game.FramesUntil(() => quests.IsFullyShown, 120));
             Assert.True(game.Get(() => quests.ShowsStoryQuests));
 
-            press("w", Keys.W);
+            game.Press("w");
             Assert.False(game.Get(() => quests.ShowsStoryQuests));
-            click(550, 417);
+            game.Click(550, 417);
             Assert.Equal(1, game.Get(() => quests.StatPage));
-            click(220, 420);
+            game.Click(220, 420);
             Assert.Equal(0, game.Get(() => quests.StatPage));
 
-            press("Tab", Keys.Tab);
+            game.Press("Tab");
             Assert.True(game.FramesUntil(() => !quests.IsVisible, 120));
         }
 
@@ -64,20 +64,20 @@ namespace TheLootCastle.Tests.game
             {
                 game.Run(() => quest.CondsPerStage[0].Progress = quest.CondsPerStage[0].Best = quest.CondsPerStage[0].Target - 1);
                 openBarracks();
-                press("e", Keys.E);
+                game.Press("e");
                 Assert.Equal(0, game.Get(() => quest.CurrentStage));
 
-                click(600, 30);
+                game.Click(600, 30);
                 Assert.True(game.FramesUntil(() => quests.IsFullyShown, 120));
                 Assert.False(game.Get(() => quests.ShowsStoryQuests));
 
                 int money = game.Get(() => Manager.GameStateManager.CurrentGameState.Money);
-                click(420, 446);
+                game.Click(420, 446);
                 Assert.Equal((int)GuiManagerImpl.DialogLabels.ActivateCheats, game.Get(() => Manager.GuiManager.CurrentDialog.Identifier));
                 Assert.False(game.Get(() => quests.CheatsActive));
 
                 game.Frames(30);
-                click(323, 468);
+                game.Click(323, 468);
                 Assert.True(game.FramesUntil(() => !Manager.GuiManager.DialogVisible, 60));
                 Assert.True(game.Get(() => quests.Activated[10] && quests.CheatsActive));
                 Assert.Equal(money + 1000, game.Get(() => Manager.GameStateManager.CurrentGameState.Money));
@@ -100,25 +100,25 @@ namespace TheLootCastle.Tests.game
             var quest = game.Get(() => Manager.GameStateManager.Quests.NonStoryQuests[7]); // damage healed, +100% skeleton health
             try
             {
-                press("Tab", Keys.Tab);
+                game.Press("Tab");
                 Assert.True(game.FramesUntil(() => quests.IsFullyShown, 120));
-                press("w", Keys.W);
+                game.Press("w");
 
-                click(490, 376);
+                game.Click(490, 376);
                 Assert.False(game.Get(() => Manager.GuiManager.DialogVisible));
 
                 game.Run(() => quest.CondsPerStage[0].Best = quest.CondsPerStage[0].Target);
-                click(490, 376);
+                game.Click(490, 376);
                 game.Frames(30);
-                click(444, 468);
+                game.Click(444, 468);
                 Assert.True(game.FramesUntil(() => !Manager.GuiManager.DialogVisible, 60));
                 Assert.False(game.Get(() => quests.Activated[7] || quests.CheatsActive));
 
                 Agent skeleton = game.Get(() => Manager.MapManager.Units.First(unit => unit != Manager.MapManager.SkeletonKing));
                 float health = game.Get(() => ((LogicalUnit)skeleton.LogicalPart).getPropertyValue(Property.PropertyName.Health));
-                click(490, 376);
+                game.Click(490, 376);
                 game.Frames(30);
-                click(323, 468);
+                game.Click(323, 468);
                 Assert.Equal(2 * health, game.Get(() => ((LogicalUnit)skeleton.LogicalPart).getPropertyValue(Property.PropertyName.Health)));
             }
             finally
@@ -152,10 +152,10 @@ namespace TheLootCastle.Tests.game
             game.NewSession(true);
             var tutorial = game.Get(() => Manager.GuiManager.Tutorial);
             Assert.True(game.Get(() => tutorial.Active));
-            click(334, 295);
+            game.Click(334, 295);
             // the twelfth press lands on the slide that waits for the barracks to be opened
             for (int i = 0; i < 12; i++)
-                press("space", Keys.Space);
+                game.Press("space");
             Assert.False(game.Get(() => tutorial.forceSkillTree()));
             Assert.True(game.Get(() => Manager.GameStateManager.Paused));
 
@@ -163,18 +163,18 @@ namespace TheLootCastle.Tests.game
             openBarracks();
             Assert.True(game.Get(() => tutorial.forceSkillTree()));
             int money = game.Get(() => Manager.GameStateManager.CurrentGameState.Money);
-            click(481, 516);
+            game.Click(481, 516);
             Assert.True(game.Get(() => Manager.GameStateManager.CurrentGameState.Money < money));
-            drag(288, 518, 350, 128);
+            game.Drag(288, 518, 350, 128);
             Assert.True(game.Get(() => room.SkillTree.hasSlotContent(0)));
             for (int i = 0; i < 5; i++)
-                click(350, 128);
+                game.Click(350, 128);
             Assert.Equal(5, game.Get(() => room.SkillTree.getSlotRank(0)));
 
             for (int i = 0; i < 7; i++)
-                press("space", Keys.Space);
+                game.Press("space");
             Assert.True(game.Get(() => tutorial.IsLastSlide && Manager.GameStateManager.Paused));
-            press("space", Keys.Space);
+            game.Press("space");
             Assert.False(game.Get(() => tutorial.Active || Manager.GameStateManager.Paused || Manager.Opts.Tutorial));
         }
 
@@ -182,12 +182,12 @@ namespace TheLootCastle.Tests.game
         public void SkipClosesTheTutorialAndItStaysClosed()
         {
             game.NewSession(true);
-            click(444, 295);
+            game.Click(444, 295);
             Assert.False(game.Get(() => Manager.GuiManager.Tutorial.Active || Manager.Opts.Tutorial));
             Assert.True(game.Get(() => Manager.ScreenManager.PlayerCameraMovementEnabled));
 
             game.ToTitleScreen();
-            click(384, 490);
+            game.Click(384, 490);
             Assert.False(game.Get(() => Manager.GuiManager.Tutorial.Active));
         }
 
@@ -199,25 +199,25 @@ namespace TheLootCastle.Tests.game
             Agent king = game.Get(() => Manager.MapManager.SkeletonKing);
             Agent skeleton = game.Get(() => Manager.MapManager.Units.First(unit => unit != king));
 
-            press("q", Keys.Q);
+            game.Press("q");
             Assert.True(game.Get(() => selected(king) && effectBar.Visible));
-            press("q", Keys.Q);
+            game.Press("q");
             Assert.False(game.Get(() => selected(king) || effectBar.Visible));
 
-            hold("Alt_L", Keys.LeftAlt, true);
+            game.Hold("Alt_L", true);
             Assert.True(game.Get(() => Manager.MapManager.Units.All(selected)));
-            hold("Alt_L", Keys.LeftAlt, false);
+            game.Hold("Alt_L", false);
             Assert.False(game.Get(() => Manager.MapManager.Units.Any(selected)));
 
-            press("F10", Keys.F10);
+            game.Press("F10");
             Assert.False(game.Get(() => Manager.GuiManager.InterfaceVisible));
-            press("F10", Keys.F10);
+            game.Press("F10");
             Assert.True(game.Get(() => Manager.GuiManager.InterfaceVisible));
 
-            press("space", Keys.Space);
-            press("space", Keys.Space);
+            game.Press("space");
+            game.Press("space");
             Point position = game.Get(() => (skeleton.BodilyPart.Center - Manager.ScreenManager.Camera).ToPoint());
-            click(position.X, position.Y);
+            game.Click(position.X, position.Y);
             Agent clicked = game.Get(() => Manager.MapManager.Units.Single(selected));
             Assert.True(game.Get(() => clicked.BodilyPart.Body.Contains(position + Manager.ScreenManager.Camera.ToPoint()) && effectBar.Visible));
         }
@@ -229,12 +229,12 @@ namespace TheLootCastle.Tests.game
             game.Run(() => Manager.ScreenManager.setScreen(new Point(768, 600), false));
             try
             {
-                moveMouse(384, 590);
+                game.MoveMouse(384, 590);
                 Assert.True(game.FramesUntil(() => Manager.ScreenManager.Camera.Y == 168, 300));
-                moveMouse(384, 300);
+                game.MoveMouse(384, 300);
                 game.Frames(5);
                 Assert.Equal(168, game.Get(() => Manager.ScreenManager.CameraTarget.Y));
-                moveMouse(384, 10);
+                game.MoveMouse(384, 10);
                 Assert.True(game.FramesUntil(() => Manager.ScreenManager.Camera.Y == 0, 300));
             }
             finally
@@ -266,9 +266,9 @@ namespace TheLootCastle.Tests.game
                 Assert.Contains("There is an error in XML document", game.Get(() => Manager.DebugManager.DebugText));
 
                 game.NewSession(false);
-                press("Escape", Keys.Escape);
+                game.Press("Escape");
                 game.Frames(30);
-                click(384, 404);
+                game.Click(384, 404);
                 Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, game.Get(() => Manager.GuiManager.CurrentDialog.Identifier));
 
                 game.ToTitleScreen();
@@ -276,7 +276,7 @@ namespace TheLootCastle.Tests.game
                 game.Restart();
                 game.NewSession(false);
                 openBarracks();
-                press("e", Keys.E);
+                game.Press("e");
                 var lottery = game.Get(() => Manager.GameStateManager.CurrentGameState.Rooms[0].Lottery);
                 Assert.All(game.Get(() => new[] { 0, 1, 2 }.Select(i => lottery.getOffering(i).Name).ToList()), name => Assert.Equal("Pack Skill", name));
             }
@@ -293,67 +293,13 @@ namespace TheLootCastle.Tests.game
         void openBarracks()
         {
             var menus = game.Get(() => (GuiSkillMenuManager)typeof(GuiManagerImpl).GetField("guiSkillMenuManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Manager.GuiManager));
-            press("1", Keys.D1);
+            game.Press("1");
             Assert.True(game.FramesUntil(() => menus.IsOneMenuInteractive, 180));
         }
 
         static bool selected(Agent unit)
         {
             return ((VisualUnit)unit.VisualPart).IsSelected;
-        }
-
-        // The fixture's input, each step waiting until the game has seen it: on a busy machine the X server
-        // delivers late, and a press and release read in one frame would be lost
-        void hold(string key, Keys k, bool down)
-        {
-            xdo((down ? "keydown " : "keyup ") + key);
-            Assert.True(game.FramesUntil(() => Keyboard.GetState().IsKeyDown(k) == down, 60));
-            game.Frames(1);
-        }
-
-        void press(string key, Keys k)
-        {
-            hold(key, k, true);
-            hold(key, k, false);
-        }
-
-        void moveMouse(int x, int y)
-        {
-            game.MoveMouse(x, y);
-            Assert.True(game.FramesUntil(() => MouseHandler.MousePosition == new Vector2(x, y), 60));
-        }
-
-        void button(bool down)
-        {
-            xdo(down ? "mousedown 1" : "mouseup 1");
-            Assert.True(game.FramesUntil(() => MouseHandler.MouseButtonLeftPressed == down, 60));
-            game.Frames(1);
-        }
-
-        void click(int x, int y)
-        {
-            moveMouse(x, y);
-            button(true);
-            button(false);
-        }
-
-        // While a button is held the game reads the pointer anew only on relative motion; a press within
-        // 100 ms of a click before would count as a double-click
-        void drag(int fromX, int fromY, int toX, int toY)
-        {
-            game.Frames(10);
-            moveMouse(fromX, fromY);
-            button(true);
-            game.Frames(3);
-            xdo("mousemove_relative -- " + (toX - fromX) + " " + (toY - fromY));
-            Assert.True(game.FramesUntil(() => MouseHandler.MousePosition == new Vector2(toX, toY), 60));
-            game.Frames(3);
-            button(false);
-        }
-
-        static void xdo(string args)
-        {
-            Process.Start("xdotool", args).WaitForExit();
         }
     }
 }
