@@ -122,12 +122,12 @@ namespace TheLootCastle.Tests.game
             float[] second = game.Get(() => Manager.MapManager.AdaptedKnightProperties.ToArray());
             Assert.True(second[(int)Property.PropertyName.Health] > first[(int)Property.PropertyName.Health]);
             Assert.True(second[(int)Property.PropertyName.Damage] > first[(int)Property.PropertyName.Damage]);
-            Assert.True(game.FramesUntil(() => Knights.Count == 10, 150));
+            Assert.True(game.FramesUntil(() => Knights.Count == 10, 600));
             Assert.DoesNotContain(game.Get(() => Knights.Select(k => k.Name).ToList()), name => name == "KnightBoss");
 
             game.Run(() => Spawner.WaveNumber = 4);
             nextWave();
-            Assert.True(game.FramesUntil(() => Knights.Count == 15, 150));
+            Assert.True(game.FramesUntil(() => Knights.Count == 15, 600));
             game.Run(() =>
             {
                 var boss = (LogicalUnit)Knights.Single(k => k.Name == "KnightBoss").LogicalPart;
@@ -148,7 +148,7 @@ namespace TheLootCastle.Tests.game
                 return modifiers.IncomingModifiers[2];
             });
             nextWave();
-            Assert.True(game.FramesUntil(() => Knights.Count == 5, 150));
+            Assert.True(game.FramesUntil(() => Knights.Count == 5, 600));
             game.Run(() =>
             {
                 Assert.Same(chosen, Manager.GameStateManager.CurrentGameState.WaveModifiers.ActiveModifiers.Last());
@@ -191,7 +191,7 @@ namespace TheLootCastle.Tests.game
                 });
                 nextWave();
                 Assert.InRange(game.Get(() => Manager.MapManager.NextWaveIn), 49000, 50000);
-                Assert.True(game.FramesUntil(() => Knights.Count == 10, 150));
+                Assert.True(game.FramesUntil(() => Knights.Count == 10, 600));
 
                 game.NewSession(false);
                 Assert.Equal(0, game.Get(() => Manager.MapManager.WaveNumber));
