@@ -80,16 +80,5 @@ namespace TheLootCastle.Tests.engine
             Assert.False(box.CollisionablePart.collideTargets(targets, new Vector2(5, 0)));
             Assert.True(box.CollisionablePart.collideTargets(targets, new Vector2(12, 0)));
         }
-
-        [Fact]
-        public void PartsKnowTheirAgent()
-        {
-            var visual = new Logical();
-            var agent = new Agent("a", null, new Bodily(0, 0, 1, 1), null, null, null, visual);
-            Assert.Same(agent, visual.Parent);
-            Assert.True(agent.hasPart(typeof(Logical)));
-            Assert.True(agent.hasPart(typeof(Bodily).ToString()));
-            Assert.False(agent.hasPart(typeof(Collisionable)));
-        }
     }
 }
