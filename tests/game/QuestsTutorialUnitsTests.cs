@@ -81,6 +81,13 @@ namespace TheLootCastle.Tests.game
                 Assert.True(game.FramesUntil(() => !Manager.GuiManager.DialogVisible, 60));
                 Assert.True(game.Get(() => quests.Activated[10] && quests.CheatsActive));
                 Assert.Equal(money + 1000, game.Get(() => Manager.GameStateManager.CurrentGameState.Money));
+
+                // a cheat left on makes the next session a cheat session from its start; with all off it is clean again
+                game.NewSession(false);
+                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, exitDialog());
+                game.Run(() => quests.Activated[10] = false);
+                game.NewSession(false);
+                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSession, exitDialog());
             }
             finally
             {
@@ -266,10 +273,7 @@ namespace TheLootCastle.Tests.game
                 Assert.Contains("There is an error in XML document", game.Get(() => Manager.DebugManager.DebugText));
 
                 game.NewSession(false);
-                game.Press("Escape");
-                game.Frames(30);
-                game.Click(384, 404);
-                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, game.Get(() => Manager.GuiManager.CurrentDialog.Identifier));
+                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, exitDialog());
 
                 game.ToTitleScreen();
                 game.Run(() => Manager.Opts.LoadOriginalSkills = false);
@@ -288,6 +292,14 @@ namespace TheLootCastle.Tests.game
                 game.Run(() => Manager.Opts.LoadOriginalSkills = true);
                 game.Restart();
             }
+        }
+
+        int exitDialog()
+        {
+            game.Press("Escape");
+            game.Frames(30);
+            game.Click(384, 404);
+            return game.Get(() => Manager.GuiManager.CurrentDialog.Identifier);
         }
 
         void openBarracks()

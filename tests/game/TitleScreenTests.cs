@@ -148,7 +148,7 @@ namespace TheLootCastle.Tests.game
         }
 
         [Fact]
-        public void AConfirmedProfileNameIsKeptAfterARestartAndAnEmptyOneIsRefused()
+        public void AProfileNameConfirmedWithEnterIsKeptAfterARestartAndAnEmptyOneIsRefused()
         {
             game.ToTitleScreen();
             game.Click(384, 547);
@@ -164,7 +164,7 @@ namespace TheLootCastle.Tests.game
             Assert.Equal(name, game.Get(() => Manager.PlayerManager.Profiles.CurrentProfile.Name));
 
             game.Type("knight7");
-            ClickDialogButton(0, 2);
+            game.Press("Return");
             Assert.Equal((int)GuiManagerImpl.DialogLabels.Options, Dialog);
             game.Restart();
             Assert.Equal("knight7", game.Get(() => Manager.PlayerManager.Profiles.CurrentProfile.Name));

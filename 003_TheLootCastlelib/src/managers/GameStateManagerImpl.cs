@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using LORDELOR;
 using TheLootCastle.lib.managers.game;
@@ -109,7 +110,7 @@ namespace TheLootCastle.lib.managers
             GameMenuActive = false;
             Paused = false;
             FastForward = FastForwardState.Normal;
-            Manager.GuiManager.Quests.CheatsActive = false;
+            Manager.GuiManager.Quests.CheatsActive = Array.IndexOf(Manager.GuiManager.Quests.Activated, true) >= 0;
             Manager.DrawManager.setEmitterPause();
 
             Manager.MapManager.reset();

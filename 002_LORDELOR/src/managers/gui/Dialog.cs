@@ -200,7 +200,7 @@ namespace LORDELOR.managers.gui
                 button.handleInputs(gameTime);
 
             if (buttons.Length > 0 && KeyboardHandler.isStarted(Keys.Enter))
-                buttons[0].click(buttons[0].Name);
+                buttons[0].ClickEvent.click();
 
             foreach (InterfaceElement element in content)
                 element.handleInputs(gameTime);

@@ -68,6 +68,9 @@ namespace LORDELOR.managers.input
             pressStarted = new bool[keys.Length];
             pressWasActive = new bool[keys.Length];
             pressedTime = new int[keys.Length];
+            // a key held while the keys change was seen already: it does not start again
+            for (int i = 0; i < keys.Length; i++)
+                pressWasActive[i] = Keyboard.GetState().IsKeyDown(keys[i]);
 
             map.Clear();
             Keys[] allKeys = (Keys[])Enum.GetValues(typeof(Keys));
