@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using TheLootCastle.lib.managers.game.skillsystem;
+using TheLootCastle.Tests.game;
 using Xunit;
 
 namespace TheLootCastle.Tests.editor
@@ -23,7 +24,9 @@ namespace TheLootCastle.Tests.editor
             string root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", ".."));
             string rid = RuntimeInformation.OSArchitecture == Architecture.Arm64 ? "win-arm64" : "win-x64";
             string exe = Path.Combine(folder, "editor", "SkillEditor.exe");
-            string output = run("dotnet", $"publish \"{root}/001_SkillEditor\" -r {rid} --self-contained -o \"{folder}/editor\"");
+            var publish = Process.Start(new ProcessStartInfo("dotnet", $"publish \"{root}/001_SkillEditor\" -r {rid} --self-contained -o \"{folder}/editor\"") { RedirectStandardOutput = true });
+            string output = publish.StandardOutput.ReadToEnd();
+            publish.WaitForExit();
             Assert.True(File.Exists(exe), output);
 
             string skills = Path.Combine(folder, "Content", "skills");
@@ -37,18 +40,18 @@ namespace TheLootCastle.Tests.editor
             string prefix = Path.Combine(folder, "prefix");
             start.Environment["WINEPREFIX"] = prefix;
             start.Environment["WINEDEBUG"] = "-all";
-            string focus = run("xdotool", "getwindowfocus");
+            string focus = GameFixture.Xdo("getwindowfocus");
             var wine = Process.Start(start);
             try
             {
-                Assert.True(until(() => (window = run("xdotool", "search --onlyvisible --name \"Skill Editor\"")) != "", 150));
+                Assert.True(until(() => (window = GameFixture.Xdo("search --onlyvisible --name \"Skill Editor\"")) != "", 150));
                 // the game's window keeps the keyboard: no window manager moves it to the window clicked
-                run("xdotool", $"windowfocus --sync {window}");
+                GameFixture.Xdo($"windowfocus --sync {window}");
                 click(40, 16);   // the pack
                 click(200, 16);  // its first skill
                 click(500, 300); // the skill's text: line 6 is <AtmoText>
-                run("xdotool", "key ctrl+Home" + string.Concat(Enumerable.Repeat(" Down", 5)) + " End" + string.Concat(Enumerable.Repeat(" Left", 11)));
-                run("xdotool", "type \" edited\"");
+                GameFixture.Xdo("key ctrl+Home" + string.Concat(Enumerable.Repeat(" Down", 5)) + " End" + string.Concat(Enumerable.Repeat(" Left", 11)));
+                GameFixture.Xdo("type \" edited\"");
                 click(80, 414);  // the name box: leaving the text puts it into the pack
                 click(80, 478);  // Save
                 Assert.True(until(() => File.ReadAllText(items).Contains("<AtmoText>A funny, atmospheric quote. edited</AtmoText>"), 30));
@@ -56,13 +59,13 @@ namespace TheLootCastle.Tests.editor
                 Assert.Equal(new[] { "Fire", "Ice" }, saved.Skills.Select(skill => skill.Name));
 
                 click(47, 447);  // Add without a name
-                Assert.True(until(() => run("xdotool", "search --onlyvisible --name ^Add$") != "", 30));
-                run("xdotool", "key Return");
-                Assert.True(until(() => run("xdotool", "search --onlyvisible --name ^Add$") == "", 30));
+                Assert.True(until(() => GameFixture.Xdo("search --onlyvisible --name ^Add$") != "", 30));
+                GameFixture.Xdo("key Return");
+                Assert.True(until(() => GameFixture.Xdo("search --onlyvisible --name ^Add$") == "", 30));
                 Assert.Single(Directory.GetFiles(skills));
 
                 click(80, 414);
-                run("xdotool", "type newpack");
+                GameFixture.Xdo("type newpack");
                 click(47, 447);
                 Assert.True(until(() => File.Exists(added), 30));
                 click(40, 28);   // the new pack, second by name
@@ -79,14 +82,14 @@ namespace TheLootCastle.Tests.editor
                 Process.Start(stop).WaitForExit();
                 Directory.Delete(folder, true);
                 // the game's window gets the keyboard (and its pointer input) back
-                run("xdotool", $"windowfocus --sync {focus}");
+                GameFixture.Xdo($"windowfocus --sync {focus}");
             }
         }
 
         // x and y in the editor's window (FormMain's SetBounds)
         void click(int x, int y)
         {
-            run("xdotool", $"mousemove --window {window} {x} {y} click 1");
+            GameFixture.Xdo($"mousemove --window {window} {x} {y} click 1");
         }
 
         static bool until(Func<bool> condition, int seconds)
@@ -99,14 +102,6 @@ namespace TheLootCastle.Tests.editor
                 Thread.Sleep(250);
             }
             return true;
-        }
-
-        static string run(string file, string args)
-        {
-            var process = Process.Start(new ProcessStartInfo(file, args) { RedirectStandardOutput = true });
-            string output = process.StandardOutput.ReadToEnd();
-            process.WaitForExit();
-            return output.Trim();
         }
     }
 }

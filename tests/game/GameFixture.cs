@@ -53,7 +53,7 @@ namespace TheLootCastle.Tests.game
             // Game.Run shows the window before its first frame
             var show = (Delegate)typeof(Game).Assembly.GetType("Sdl+Window").GetField("Show").GetValue(null);
             show.DynamicInvoke(Game.Window.Handle);
-            window = xdo("search --sync --name .").Split('\n')[0];
+            window = Xdo("search --sync --name .").Split('\n')[0];
         }
 
         // Closes the game as the window's close button does (its exit handlers run) and starts it anew
@@ -109,6 +109,16 @@ namespace TheLootCastle.Tests.game
                 && Manager.GuiManager.BlackOverlay.Current == 0, 600));
         }
 
+        // The game menu's Exit: the session's exit dialog, whose identifier is returned
+        public int ExitDialog()
+        {
+            Press("Escape");
+            Assert.True(FramesUntil(() => Manager.GuiManager.MenuVisible, 120));
+            Click(384, 404);
+            Assert.True(FramesUntil(() => Manager.GuiManager.DialogVisible, 120));
+            return Get(() => Manager.GuiManager.CurrentDialog.Identifier);
+        }
+
         // A new session begun with the title screen's Start button, the tutorial on or off
         public void NewSession(bool tutorial)
         {
@@ -122,7 +132,7 @@ namespace TheLootCastle.Tests.game
         // and a press and its release read in one frame would be lost
         void input(string action, Func<bool> seen)
         {
-            xdo(action);
+            Xdo(action);
             Assert.True(FramesUntil(seen, 60));
             Frames(1);
         }
@@ -141,7 +151,7 @@ namespace TheLootCastle.Tests.game
         // x and y on the game's screen
         public void MoveMouse(int x, int y)
         {
-            xdo("mousemove --window " + window + " " + x + " " + y);
+            Xdo("mousemove --window " + window + " " + x + " " + y);
             Assert.True(FramesUntil(() => MouseHandler.MousePosition == new Vector2(x, y), 60));
             Frames(2);
         }
@@ -162,13 +172,13 @@ namespace TheLootCastle.Tests.game
             MoveMouse(fromX, fromY);
             input("mousedown 1", () => MouseHandler.MouseButtonLeftPressed);
             Frames(3);
-            xdo("mousemove_relative -- " + (toX - fromX) + " " + (toY - fromY));
+            Xdo("mousemove_relative -- " + (toX - fromX) + " " + (toY - fromY));
             Assert.True(FramesUntil(() => MouseHandler.MousePosition == new Vector2(toX, toY), 60));
             Frames(3);
             input("mouseup 1", () => !MouseHandler.MouseButtonLeftPressed);
         }
 
-        static string xdo(string args)
+        public static string Xdo(string args)
         {
             var process = Process.Start(new ProcessStartInfo("xdotool", args) { RedirectStandardOutput = true });
             string output = process.StandardOutput.ReadToEnd();

@@ -52,10 +52,7 @@ namespace TheLootCastle.Tests.game
         void exitDialog()
         {
             game.NewSession(false);
-            game.Press("Escape");
-            Assert.True(game.FramesUntil(() => Manager.GuiManager.MenuVisible, 120));
-            game.Click(384, 404);
-            Assert.True(game.FramesUntil(() => Manager.GuiManager.DialogVisible, 120));
+            game.ExitDialog();
         }
 
         void kingDeathDialog()

@@ -84,10 +84,10 @@ namespace TheLootCastle.Tests.game
 
                 // a cheat left on makes the next session a cheat session from its start; with all off it is clean again
                 game.NewSession(false);
-                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, exitDialog());
+                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, game.ExitDialog());
                 game.Run(() => quests.Activated[10] = false);
                 game.NewSession(false);
-                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSession, exitDialog());
+                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSession, game.ExitDialog());
             }
             finally
             {
@@ -273,7 +273,7 @@ namespace TheLootCastle.Tests.game
                 Assert.Contains("There is an error in XML document", game.Get(() => Manager.DebugManager.DebugText));
 
                 game.NewSession(false);
-                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, exitDialog());
+                Assert.Equal((int)GuiManagerImpl.DialogLabels.ExitSessionNoHighscore, game.ExitDialog());
 
                 game.ToTitleScreen();
                 game.Run(() => Manager.Opts.LoadOriginalSkills = false);
@@ -292,14 +292,6 @@ namespace TheLootCastle.Tests.game
                 game.Run(() => Manager.Opts.LoadOriginalSkills = true);
                 game.Restart();
             }
-        }
-
-        int exitDialog()
-        {
-            game.Press("Escape");
-            game.Frames(30);
-            game.Click(384, 404);
-            return game.Get(() => Manager.GuiManager.CurrentDialog.Identifier);
         }
 
         void openBarracks()

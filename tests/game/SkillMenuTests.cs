@@ -52,11 +52,6 @@ namespace TheLootCastle.Tests.game
             game.Run(() => owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value));
         }
 
-        static void xdo(string args)
-        {
-            Process.Start("xdotool", args).WaitForExit();
-        }
-
         // The second press must follow the first release within InputMouse.ClickLockTime of game time:
         // one xdotool takes the presses from its input (its answer to getmouselocation telling each
         // is done), and the frames between them go undrawn, as a drawn frame under Xvfb takes ~40 ms
@@ -156,13 +151,13 @@ namespace TheLootCastle.Tests.game
             var skill = game.Get(() => room(0).Lottery.getOffering(0));
             game.Drag(287, 517, 291, 578);
             game.MoveMouse(291, 578);
-            xdo("mousedown 1");
+            GameFixture.Xdo("mousedown 1");
             game.Frames(3);
-            xdo("mousemove_relative -- 0 -100");
+            GameFixture.Xdo("mousemove_relative -- 0 -100");
             game.Frames(2);
             Assert.Same(skill, game.Get(() => Manager.GuiManager.DraggedSkill));
             game.Press("e");
-            xdo("mouseup 1");
+            GameFixture.Xdo("mouseup 1");
             game.Frames(3);
             Assert.Same(skill, game.Get(() => room(0).Inventory.getSlotContent(0)));
         }
