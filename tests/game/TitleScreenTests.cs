@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using LORDELOR.managers.draw;
 using TheLootCastle.lib.managers;
@@ -169,6 +170,36 @@ namespace TheLootCastle.Tests.game
             game.Restart();
             Assert.Equal("knight7", game.Get(() => Manager.PlayerManager.Profiles.CurrentProfile.Name));
             game.Run(() => Manager.PlayerManager.Profiles.CurrentProfile.Name = name);
+        }
+
+        [Fact]
+        public void SupportMeOpensItsPageOnlyOnTheTitleScreen()
+        {
+            string folder = Directory.CreateTempSubdirectory().FullName;
+            string browser = Path.Combine(folder, "browser"), opened = Path.Combine(folder, "opened");
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" >> \"" + opened + "\"\n");
+            File.SetUnixFileMode(browser, UnixFileMode.UserRead | UnixFileMode.UserExecute);
+            string before = Environment.GetEnvironmentVariable("BROWSER");
+            Environment.SetEnvironmentVariable("BROWSER", browser);
+            try
+            {
+                game.ToTitleScreen();
+                game.Click(703, 738);
+                // xdg-open runs beside the game: wait for it in real time
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(opened) && File.ReadAllText(opened).EndsWith("\n"), 10000));
+                Thread.Sleep(1000);
+                Assert.Equal(new[] { "http://support.example#SupportMe" }, File.ReadAllLines(opened));
+
+                game.NewSession(false);
+                game.Click(703, 738);
+                Thread.Sleep(2000);
+                Assert.Single(File.ReadAllLines(opened));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BROWSER", before);
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]
