@@ -26,13 +26,7 @@ namespace SkillEditor
                 List<string> list = new List<string>();
                 foreach (string current in this.Files)
                 {
-                    list.Add(current.Split(new char[]
-                    {
-                        Path.DirectorySeparatorChar
-                    })[2].Split(new char[]
-                    {
-                        '.'
-                    })[0]);
+                    list.Add(Path.GetFileNameWithoutExtension(current));
                 }
                 return list;
             }
@@ -89,9 +83,11 @@ namespace SkillEditor
         public void select(int index)
         {
             this.selectedContentPackIndex = index;
-            StreamReader streamReader = new StreamReader(this.SelectedContentPackFile);
-            this.Pack = (ContentPack)TheLootCastle.lib.managers.game.skillsystem.ContentPackManager.Serializer.Deserialize(streamReader);
-            streamReader.Close();
+            using (StreamReader streamReader = new StreamReader(this.SelectedContentPackFile))
+            {
+                this.Pack = (ContentPack)TheLootCastle.lib.managers.game.skillsystem.ContentPackManager.Serializer.Deserialize(streamReader);
+                streamReader.Close();
+            }
             FormMain.Instance.refreshSkillList();
         }
 
@@ -106,9 +102,11 @@ namespace SkillEditor
         {
             if (this.Pack != null)
             {
-                StreamWriter streamWriter = new StreamWriter(this.SelectedContentPackFile);
-                TheLootCastle.lib.managers.game.skillsystem.ContentPackManager.Serializer.Serialize(streamWriter, this.Pack);
-                streamWriter.Close();
+                using (StreamWriter streamWriter = new StreamWriter(this.SelectedContentPackFile))
+                {
+                    TheLootCastle.lib.managers.game.skillsystem.ContentPackManager.Serializer.Serialize(streamWriter, this.Pack);
+                    streamWriter.Close();
+                }
             }
         }
 

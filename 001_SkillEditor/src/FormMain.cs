@@ -10,7 +10,6 @@ namespace SkillEditor
     {
         public static FormMain Instance;
 
-        // two folders deep: ContentPackManager.FileNames takes element [2] of the split path
         public static string SkillPath = "Content" + Path.DirectorySeparatorChar + "skills";
 
         private ContentPackManager contentPackManager = new ContentPackManager();

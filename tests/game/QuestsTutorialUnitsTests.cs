@@ -266,6 +266,7 @@ namespace TheLootCastle.Tests.game
                     using (var writer = new StreamWriter(pack.Identifier))
                         ContentPackManager.Serializer.Serialize(writer, pack);
                     File.WriteAllText(Path.Combine(folder, "broken_pack.xml"), "<ContentPack><Skills>");
+                    new ContentPack(Path.Combine(folder, "empty_pack.xml"), "Empty", "Tests", 1).serialize();
                 });
                 game.Restart();
                 Assert.Equal(originals + 1, game.Get(() => Manager.GameStateManager.SkillGen.tempSkillTemplates.Count));
@@ -289,6 +290,7 @@ namespace TheLootCastle.Tests.game
                 game.ToTitleScreen();
                 File.Delete(Path.Combine(folder, "test_pack.xml"));
                 File.Delete(Path.Combine(folder, "broken_pack.xml"));
+                File.Delete(Path.Combine(folder, "empty_pack.xml"));
                 game.Run(() => Manager.Opts.LoadOriginalSkills = true);
                 game.Restart();
             }
