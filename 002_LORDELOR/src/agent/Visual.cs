@@ -183,7 +183,10 @@ namespace LORDELOR.agent
             )
             : base(typeof(Visual).ToString())
         {
-            this.init(new BasicProperties(font, text, layer), new PositionProperties(offset, origin), new EffectProperties(color, rotation, scale, usedSpriteEffects));
+            BasicProperties textProperties = new BasicProperties(layer);
+            textProperties.Text = text;
+            this.init(textProperties, new PositionProperties(offset, origin), new EffectProperties(color, rotation, scale, usedSpriteEffects));
+            this.Font = font;
         }
 
         private void init(BasicProperties basicProperties, PositionProperties positionProperties, EffectProperties effectProperties)
@@ -274,7 +277,7 @@ namespace LORDELOR.agent
             {
                 Manager2D.DrawManager.drawSpriteExt(this.Texture, this.DrawPosition, this.Source, this.TextureColor, this.Rotation, this.Origin, this.Scale, this.UsedSpriteEffect, this.Layer);
             }
-            if (this.Font != null && FontId >= 0)
+            if (this.Font != null && (FontId >= 0 || this.Text != null))
             {
                 Manager2D.DrawManager.drawTextExt(this.Font, this.Text, this.DrawPosition, this.TextureColor, this.Rotation, this.Origin, this.Scale, this.UsedSpriteEffect, this.Layer);
             }
