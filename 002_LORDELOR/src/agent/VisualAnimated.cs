@@ -164,7 +164,7 @@ namespace LORDELOR.agent
             Row[] clonedRows = new Row[this.rows.Length];
             for (int i = 0; i < clonedRows.Length; i++)
             {
-                clonedRows[i] = this.rows[i];
+                clonedRows[i] = this.rows[i].clone();
             }
             VisualAnimated visiClone = new VisualAnimated(clonedRows,
                     this.basicProperties.clone(),

@@ -142,10 +142,10 @@ namespace LORDELOR.agent
         public override Visual clone()
         {
             if (positionProperties != null && effectProperties != null)
-                return new VisualFill3x3(basicProperties.clone(), positionProperties.clone(), effectProperties.clone(), fillProperties);
+                return new VisualFill3x3(basicProperties.clone(), positionProperties.clone(), effectProperties.clone(), fillProperties.clone());
             else if (effectProperties != null)
-                return new VisualFill3x3(basicProperties.clone(), effectProperties.clone(), fillProperties);
-            else return new VisualFill3x3(basicProperties.clone(), positionProperties.clone(), fillProperties);
+                return new VisualFill3x3(basicProperties.clone(), effectProperties.clone(), fillProperties.clone());
+            else return new VisualFill3x3(basicProperties.clone(), positionProperties.clone(), fillProperties.clone());
         }
 
         public class FillProperties
