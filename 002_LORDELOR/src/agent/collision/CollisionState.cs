@@ -12,7 +12,7 @@ namespace LORDELOR.agent.collision
 
 		public bool NotCollided
 		{
-			get { return (this.collidedBorders & Util.Borders.None) == Util.Borders.None; }
+			get { return this.collidedBorders == Util.Borders.None; }
 		}
 
 
