@@ -63,6 +63,7 @@ namespace LORDELOR.agent.logical
 				if (behavior.Name == nodeId)
 				{
 					this.currentBehavior = behavior;
+					behavior.reset ();
 					break;
 				}
 				else
