@@ -109,7 +109,7 @@ namespace LORDELOR.agent.logical
 					this.nextSpawnCounter -= spawnInterval;
 
 					// Decide first if there should be any spawned
-					spawn = UtilRandom.Generator.NextDouble() <= this.spawnChance;
+					spawn |= UtilRandom.Generator.NextDouble() <= this.spawnChance;
 
 					// One round over
 					this.totalSpawned++;
