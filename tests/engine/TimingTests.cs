@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
+using LORDELOR.agent.movable;
 using LORDELOR.common;
 using Xunit;
 
@@ -61,6 +62,20 @@ namespace TheLootCastle.Tests.engine
             // the interval starts again after a pop
             queue.update(ms(1));
             Assert.False(queue.Ready);
+        }
+
+        [Fact]
+        public void MovingSpeedKeepsThePartsOfAMillisecond()
+        {
+            // sixty frames of 16.6667 ms make one second: 60 px at 60 px per second
+            var speed = new MovingSpeed(60);
+            int moved = 0;
+            for (int i = 0; i < 60; i++)
+            {
+                speed.update(new GameTime(TimeSpan.Zero, TimeSpan.FromTicks(166667)));
+                moved += speed.CurrentStep;
+            }
+            Assert.Equal(60, moved);
         }
     }
 }

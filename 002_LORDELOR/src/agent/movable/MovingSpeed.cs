@@ -57,7 +57,7 @@ namespace LORDELOR.agent.movable
 		{
 
 			this.currentStep = 0;
-			this.counter += (int)gameTime.ElapsedGameTime.TotalMilliseconds * this.pixelPerMillisecond;
+			this.counter += gameTime.ElapsedGameTime.TotalMilliseconds * this.pixelPerMillisecond;
 			
 			int steps = 0;
 			
