@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using LORDELOR.agent;
 using LORDELOR.agent.movable.escape;
@@ -79,6 +80,14 @@ namespace TheLootCastle.Tests.engine
             var targets = new List<Agent> { line };
             Assert.False(box.CollisionablePart.collideTargets(targets, new Vector2(5, 0)));
             Assert.True(box.CollisionablePart.collideTargets(targets, new Vector2(12, 0)));
+
+            // a box that already stands across a line gives up its move instead of looking for one forever
+            var movable = new MovableSimple(5f, new SmoothEscape(null, other => other.Name == "line", false));
+            var walker = new Agent("walker", null, new Bodily(15, 0, 10, 10), new CollisionableBoxed(), movable, null, null);
+            walker.CollisionablePart.CollisionTargets.Add(line);
+            movable.moveRight();
+            Assert.True(Task.Run(() => walker.update(Frame)).Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(new Vector2(15, 0), walker.BodilyPart.Position);
         }
     }
 }

@@ -138,6 +138,8 @@ namespace LORDELOR.agent.movable.escape
 							horizontalGuard = true;
 							this.nextTranslation = new Vector2 (0, currentNextTranslation.Y);
 						}
+						else if (this.nextTranslation.X == 0 && this.nextTranslation.Y == 0)
+							break;
 					}
 				}
 			}
