@@ -35,7 +35,6 @@ namespace LORDELOR.agent.movable.platformer
         public override void update(GameTime gameTime)
         {
             base.update(gameTime);
-            this.JumpingSpeed.update(gameTime);
 
             if (isJumping)
             {
