@@ -77,7 +77,8 @@ namespace LORDELOR.agent.movable.platformer
 
             //update the motion vector
             this.stackHorizontalMove += nextTranslationX;
-            this.FacingDirection = this.stackHorizontalMove >= 0 ? Util.LeftOrRight.Right : Util.LeftOrRight.Left;
+            if (this.stackHorizontalMove != 0)
+                this.FacingDirection = this.stackHorizontalMove > 0 ? Util.LeftOrRight.Right : Util.LeftOrRight.Left;
 
             if (this.stackHorizontalMove > 0)
             {
