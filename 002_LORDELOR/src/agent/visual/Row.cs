@@ -20,6 +20,7 @@ namespace LORDELOR.agent.visual
         private int currentFrame;
         private int timer;
         private bool active;
+        private bool stopped;
         private Row follower;
 
         public bool Active { get { return active; } }
@@ -111,6 +112,7 @@ namespace LORDELOR.agent.visual
                 currentFrame = 0;
                 timer = frameSpeeds[0];
                 active = true;
+                stopped = false;
                 currentAnimationTimes = animationTimes;
             }
         }
@@ -122,6 +124,7 @@ namespace LORDELOR.agent.visual
         public void stop()
         {
             active = false;
+            stopped = true;
         }
 
         /// <summary>
@@ -129,6 +132,7 @@ namespace LORDELOR.agent.visual
         /// </summary>
         public void resume()
         {
+            stopped = false;
             if (CurrentAnimationType != AnimationType.Frozen)
                 active = true;
         }
@@ -189,7 +193,7 @@ namespace LORDELOR.agent.visual
             }
             if (!active)
             {
-                currentFrame = frameCount - 1;
+                if (!stopped) currentFrame = frameCount - 1;
                 if (follower != null)
                 {
                     follower.animate();
