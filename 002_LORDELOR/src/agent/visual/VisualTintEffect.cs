@@ -91,6 +91,7 @@ namespace LORDELOR.agent.visual
             VisualTintEffect result = new VisualTintEffect(tintDuration,
                 new Color(tintColor.R, tintColor.G, tintColor.B, tintColor.A));
             result.tintDurationCounter = tintDurationCounter;
+            result.useTinting = useTinting;
             if (tinting != null) result.tinting = tinting.clone();
             return result;
         }
