@@ -122,8 +122,12 @@ namespace LORDELOR.common
             if (segment >= 0 && segment < bcs.Length)
             {
                 if (reset)
+                {
                     bcs[segment].CurrentT = advT;
-                pointOnPath = bcs[segment].advanceDistance(passedDistance);
+                    pointOnPath = bcs[segment].getPointOnCurve(advT);
+                }
+                else
+                    pointOnPath = bcs[segment].advanceDistance(passedDistance);
                 currentT = segment * (1f / bcs.Length) + advT / bcs.Length;
             }
 
