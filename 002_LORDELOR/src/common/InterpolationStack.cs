@@ -134,9 +134,9 @@ namespace LORDELOR.common
 
         public override void setToEnd()
         {
-            base.setToEnd();
             this.currentInterpolation = interpolations.Length - 1;
             refreshProperties();
+            base.setToEnd();
         }
 
         public override Interpolation clone()
@@ -144,7 +144,9 @@ namespace LORDELOR.common
             Interpolation[] inter = new Interpolation[interpolations.Length];
             for (int i = 0; i < inter.Length; i++)
                 inter[i] = interpolations[i].clone();
-            return new InterpolationStack(inter);
+            InterpolationStack stack = new InterpolationStack(inter);
+            stack.init(CurrentStyle);
+            return stack;
         }
     }
 }
