@@ -432,6 +432,7 @@ namespace LORDELOR.common
 
                 // t1 is always the smaller value, because BOTH discriminant and a are nonnegative.
                 float t1 = (-b - discriminant) / (2 * a);
+                float t2 = (-b + discriminant) / (2 * a);
 
                 // 3x HIT cases:
                 // -o->             --|-->  |            |  --|->
@@ -443,6 +444,14 @@ namespace LORDELOR.common
 
                 if (t1 >= 0 && t1 <= 1)
                 {
+                    return true;
+                }
+
+                // here t1 didn't intersect so we are either started
+                // inside the sphere or completely past it
+                if (t2 >= 0 && t2 <= 1)
+                {
+                    // ExitWound
                     return true;
                 }
 
