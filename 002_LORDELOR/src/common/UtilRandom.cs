@@ -22,6 +22,8 @@ namespace LORDELOR.common
 
         public static int sample(float[] chances)
         {
+            if (chances.Length == 1)
+                return 0;
             float[] borders = new float[chances.Length - 1];
             borders[0] = chances[0];
             for (int i = 1; i < borders.Length; i++)
