@@ -50,6 +50,7 @@ namespace LORDELOR.managers
 
         private int fpsSecondCounter;
         private int frameCounter;
+        private double fpsMillisecondRemainder;
 
         #endregion properties
 
@@ -111,7 +112,10 @@ namespace LORDELOR.managers
 
         public virtual void update(GameTime gameTime)
         {
-            fpsSecondCounter += (int)gameTime.ElapsedGameTime.TotalMilliseconds;
+            fpsMillisecondRemainder += gameTime.ElapsedGameTime.TotalMilliseconds;
+            int wholeMilliseconds = (int)fpsMillisecondRemainder;
+            fpsMillisecondRemainder -= wholeMilliseconds;
+            fpsSecondCounter += wholeMilliseconds;
 
             while (fpsSecondCounter >= 1000)
             {
