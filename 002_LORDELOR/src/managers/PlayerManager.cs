@@ -75,7 +75,7 @@ namespace LORDELOR.managers
 
         public Agent getAgentOfPlayer(int playerId, Boolean local)
         {
-            return Players.ElementAt(playerId).PlayerAgent;
+            return Players.First(p => p.Id == playerId).PlayerAgent;
         }
 
         public virtual void onExit(GameTime gameTime) { }
