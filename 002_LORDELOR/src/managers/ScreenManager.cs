@@ -255,7 +255,9 @@ namespace LORDELOR.managers
             if (!fullScreen || fullScreenPossible())
             {
                 Resolution.SetResolution(WindowSize.X, WindowSize.Y, fullScreen);
+                currentFullScreen = fullScreen;
                 resetScreen();
+                Manager2D.Opts.FullScreen = fullScreen;
             }
         }
 
