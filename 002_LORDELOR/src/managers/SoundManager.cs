@@ -151,6 +151,7 @@ namespace LORDELOR.managers
             }
             else
             {
+                musicVolume = volume;
                 oldMusicVolume = volume;
             }
         }
@@ -177,6 +178,7 @@ namespace LORDELOR.managers
             }
             else
             {
+                soundEffectVolume = volume;
                 oldSoundEffectVolume = volume;
             }
         }
