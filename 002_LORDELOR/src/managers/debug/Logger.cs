@@ -54,7 +54,7 @@ namespace LORDELOR.managers.debug
         {
             if (Manager2D.DebugManager.WriteLogToFile)
             {
-                StreamWriter _streamWriter = new StreamWriter(new FileStream(SavePath + "log.html", FileMode.Append, FileAccess.Write));
+                StreamWriter _streamWriter = new StreamWriter(new FileStream(SavePath + FileName, FileMode.Append, FileAccess.Write));
                 _streamWriter.WriteLine(getHtml());
                 _streamWriter.Close();
 
