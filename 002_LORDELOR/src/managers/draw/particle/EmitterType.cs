@@ -311,7 +311,7 @@ namespace LORDELOR.managers.draw.particle
             public EmittingColor clone()
             {
                 return new EmittingColor(
-                    new Color(SampleStart.R, SampleStart.G, SampleStart.B), new Color(SampleEnd.R, SampleEnd.G, SampleEnd.B),
+                    new Color(SampleStart.R, SampleStart.G, SampleStart.B, SampleStart.A), new Color(SampleEnd.R, SampleEnd.G, SampleEnd.B, SampleEnd.A),
                     ChangeRed != null ? ChangeRed.clone() : null, ChangeGreen != null ? ChangeGreen.clone() : null,
                     ChangeBlue != null ? ChangeBlue.clone() : null, ChangeAlpha != null ? ChangeAlpha.clone() : null);
             }
@@ -385,9 +385,12 @@ namespace LORDELOR.managers.draw.particle
 
             public EmittingScale clone()
             {
-                return new EmittingScale(
+                EmittingScale copy = new EmittingScale(
                     new Vector2(SampleStart.X, SampleStart.Y), new Vector2(SampleEnd.X, SampleEnd.Y),
                     ChangeX != null ? ChangeX.clone() : null, ChangeY != null ? ChangeY.clone() : null);
+                copy.ScaleEqual = ScaleEqual;
+                copy.Change = Change != null ? Change.clone() : null;
+                return copy;
             }
         }
 
