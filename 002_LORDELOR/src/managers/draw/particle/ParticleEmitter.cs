@@ -171,9 +171,9 @@ namespace LORDELOR.managers.draw.particle
 
                 // reset emitting reached the Total or the duration set
                 if ((EmitterType.Time.ActiveEmitsOverTimeDuration && emitOverTimeCounter >= EmitterType.Time.EmitsOverTimeDuration) ||
-                    (EmitterType.Amount.ActiveTotalEmitsOverTime && emitsLeft < 0))
+                    (EmitterType.Amount.ActiveTotalEmitsOverTime && emitsLeft <= 0))
                 {
-                    reset();
+                    emittingOverTime = false;
                 }
                 else
                 {
@@ -195,9 +195,10 @@ namespace LORDELOR.managers.draw.particle
                         if (EmitterType.Amount.ActiveTotalEmitsOverTime)
                         {
                             emitsLeft--;
-                            if (emitsLeft < 0)
+                            if (emitsLeft <= 0)
                             {
-                                reset();
+                                emittingOverTime = false;
+                                break;
                             }
                         }
                     }
