@@ -112,7 +112,7 @@ namespace LORDELOR.managers.draw.particle
                 }
 
                 Manager2D.DrawManager.drawSpriteExt(
-                    Manager2D.DrawManager.Textures.get(particleType.TextureId), roundedLocation - particleType.Origin,
+                    Manager2D.DrawManager.Textures.get(particleType.TextureId), roundedLocation,
                     particleType.Source, color, rotation, particleType.Origin, scale, SpriteEffects.None, 
                     layer);
             }

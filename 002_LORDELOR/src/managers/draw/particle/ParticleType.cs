@@ -56,6 +56,7 @@ namespace LORDELOR.managers.draw.particle
             }
 
             origin = new Vector2((float)size.X / 2, (float)size.Y / 2);
+            Origin = origin;
         }
 
 
