@@ -58,17 +58,6 @@ namespace LORDELOR.managers.gui
 
             for (int i = 0; i < children.Length; i++)
             {
-                if (expandDirection == Direction.Down || expandDirection == Direction.Up) //Thickness ist genau das Attribut der Richtung, in die matrix keine wachstum stattfindet, weil dazu dient es, in der matrix größe von zeile-zu-zeile die thickness anzupassen.
-                {
-                    if (children[i].Bounds.Height > thickness)
-                        thickness = children[i].Bounds.Height;
-                }
-                else if (expandDirection == Direction.Left || expandDirection == Direction.Right)
-                {
-                    if (children[i].Bounds.Width > thickness)
-                        thickness = children[i].Bounds.Width;
-                }
-
                 int horizontal = i % broadness;
 
                 if (horizontal == 0 && i > 0)
@@ -91,6 +80,17 @@ namespace LORDELOR.managers.gui
                     thickness = 0;
                 }
 
+                if (expandDirection == Direction.Down || expandDirection == Direction.Up) //Thickness ist genau das Attribut der Richtung, in die matrix keine wachstum stattfindet, weil dazu dient es, in der matrix größe von zeile-zu-zeile die thickness anzupassen.
+                {
+                    if (children[i].Bounds.Height > thickness)
+                        thickness = children[i].Bounds.Height;
+                }
+                else if (expandDirection == Direction.Left || expandDirection == Direction.Right)
+                {
+                    if (children[i].Bounds.Width > thickness)
+                        thickness = children[i].Bounds.Width;
+                }
+
                 Vector2 offsetSub = Vector2.Zero;
 
                 if (expandDirection == Direction.Left)
@@ -102,12 +102,12 @@ namespace LORDELOR.managers.gui
 
                 if (expandDirection == Direction.Down || expandDirection == Direction.Up)
                 {
-                    push = children[i].Bounds.Width + horizontalGap;
+                    push += children[i].Bounds.Width + horizontalGap;
                     currentPosition += new Vector2(children[i].Bounds.Width + horizontalGap, 0f);
                 }
                 else
                 {
-                    push = children[i].Bounds.Height + verticalGap;
+                    push += children[i].Bounds.Height + verticalGap;
                     currentPosition += new Vector2(0f, children[i].Bounds.Height + verticalGap);
                 }
             }
