@@ -236,6 +236,8 @@ namespace LORDELOR.managers.gui
         public override void hideEffects(int effectId, bool cascaded)
         {
             base.hideEffects(effectId, cascaded);
+            foreach (InterfaceElement element in content)
+                element.hideEffects(effectId, cascaded);
             if (cascaded)
                 foreach (Button button in buttons)
                     button.hideEffects(effectId, cascaded);
