@@ -50,7 +50,7 @@ namespace LORDELOR.managers.gui
                 visualBackground,
                 region,
                 axis,
-                true,
+                screenRelated,
                 slideMethod,
                 slideEffect,
                 slideSoundId
@@ -136,7 +136,7 @@ namespace LORDELOR.managers.gui
         public override void updatePositionInformation(Vector2 position)
         {
             base.updatePositionInformation(position);
-            background.BodilyPart.Position = position;
+            background.BodilyPart.Position = position + new Vector2(VisualPart.Source.Value.Width/2f, BodilyPart.Size.Y/4f);
         }
 
         public override void move(Vector2 offset)
