@@ -85,7 +85,7 @@ namespace LORDELOR.managers.gui.textbox
 
         public float Transparency
         {
-            get { return VisualPart.TextureColor.A; }
+            get { return ((float)VisualPart.TextureColor.A) / 255; }
             set
             {
                 VisualPart.TextureColor = new Color(((float)VisualPart.TextureColor.R) / 255, ((float)VisualPart.TextureColor.G) / 255, ((float)VisualPart.TextureColor.B) / 255, Util.forceFloat(value, 0, 1));
@@ -196,9 +196,11 @@ namespace LORDELOR.managers.gui.textbox
 
         public void applyConfiguration(TextConfiguration config)
         {   
-            ((VisualFill3x3)VisualPart).BackgroundColor = config.BackgroundColor;
+            if (VisualPart is VisualFill3x3)
+                ((VisualFill3x3)VisualPart).BackgroundColor = config.BackgroundColor;
             VisualPart.Texture = config.BackgroundFillTexture;
-            ((VisualFill3x3)VisualPart).BackgroundFillTextureSquareSize = config.BackgroundFillTextureSquareSize;
+            if (VisualPart is VisualFill3x3)
+                ((VisualFill3x3)VisualPart).BackgroundFillTextureSquareSize = config.BackgroundFillTextureSquareSize;
             ProgressIntveral = config.ProgressInterval;
             Position = config.Position;
             VisualPart.Layer = config.BackgroundLayer;
