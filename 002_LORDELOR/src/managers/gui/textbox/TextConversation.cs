@@ -123,8 +123,10 @@ namespace LORDELOR.managers.gui.textbox
             {
                 if (!useOption || (useOption && optionId >= 0))
                 {
-                    int currentIdBefore = currentId;
-                    int followerId = hierarchie.getFollower(currentId, optionId);
+                    TextBox boxBefore = currentTextBox;
+                    int followerId = hierarchie != null
+                        ? hierarchie.getFollower(currentId, optionId)
+                        : (textBoxPointer + 1 < textBoxes.Length ? textBoxes[textBoxPointer + 1].TextboxId : -1);
 
                     if (followerId >= 0)
                     {
@@ -138,8 +140,8 @@ namespace LORDELOR.managers.gui.textbox
                             }
                         }
 
-                        if (textBoxes[followerId].AppearingCall != null)
-                            textBoxes[followerId].AppearingCall(this, textBoxes[followerId]);
+                        if (currentTextBox.AppearingCall != null)
+                            currentTextBox.AppearingCall(this, currentTextBox);
                     }
                     else
                     {
@@ -147,8 +149,8 @@ namespace LORDELOR.managers.gui.textbox
                         reset();
                     }
 
-                    if (textBoxes[currentIdBefore].ClosingCall != null)
-                        textBoxes[currentIdBefore].ClosingCall(this, textBoxes[currentIdBefore], textBoxes[currentIdBefore].evaluatedOptionId());
+                    if (boxBefore.ClosingCall != null)
+                        boxBefore.ClosingCall(this, boxBefore, boxBefore.evaluatedOptionId());
                 }
             }
         }
