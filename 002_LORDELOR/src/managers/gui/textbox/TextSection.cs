@@ -146,8 +146,15 @@ namespace LORDELOR.managers.gui.textbox
 
                 if (ignore_next_letter)
                 {
-                    result += letter;
                     ignore_next_letter = false;
+                    if (state == opening_start)
+                    {
+                        operation += letter;
+                        continue;
+                    }
+                    result += letter;
+                    if (state == closing_start)
+                        highlightChangeLength++;
                     resultIndex++;
                     continue;
                 }
@@ -405,7 +412,7 @@ namespace LORDELOR.managers.gui.textbox
                 }
                 else
                 {
-                    int currentLineIdx = 1;
+                    int currentLineIdx = 0;
                     for (int i = 0; i < lineIndices.Count; i++)
                     {
                         if (highlight.Index >= lineIndices.ElementAt(i))
