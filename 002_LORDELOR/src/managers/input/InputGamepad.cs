@@ -95,7 +95,7 @@ namespace LORDELOR.managers.input {
                 if (GamePad.GetState(playerIndex).IsConnected) {
                     foreach (Point holdLeftStickInterval in this.HoldLeftStickIntervals) {
                         float degree = Util.stickToDegree(GamePad.GetState(playerIndex).ThumbSticks.Left);
-                        if (degree >= holdLeftStickInterval.X && degree <= holdLeftStickInterval.Y) {
+                        if (GamePad.GetState(playerIndex).ThumbSticks.Left.Length() >= this.IntensityThresholdLeft && degree >= holdLeftStickInterval.X && degree <= holdLeftStickInterval.Y) {
                             this.Active = true;
                         }
                     }
@@ -107,7 +107,7 @@ namespace LORDELOR.managers.input {
                 if (GamePad.GetState(playerIndex).IsConnected) {
                     foreach (Point holdRightStickInterval in this.HoldRightStickIntervals) {
                         float degree = Util.stickToDegree(GamePad.GetState(playerIndex).ThumbSticks.Right);
-                        if (degree >= holdRightStickInterval.X && degree <= holdRightStickInterval.Y) {
+                        if (GamePad.GetState(playerIndex).ThumbSticks.Right.Length() >= this.IntensityThresholdRight && degree >= holdRightStickInterval.X && degree <= holdRightStickInterval.Y) {
                             this.Active = true;
                         }
                     }
