@@ -207,14 +207,14 @@ namespace LORDELOR.managers.input {
                     }
 
                     if (this.has(MouseEvent.HoverLeave)) {
-                        this.HoverLock = false;
+                        this.HoverLock = true;
                     }
 
                     this.Active = this.has(MouseEvent.Hover) ? true : hoverEnter;
                 } else {
                     if (this.has(MouseEvent.HoverLeave)) {
-                        if (!this.HoverLock) {
-                            this.HoverLock = true;
+                        if (this.HoverLock) {
+                            this.HoverLock = false;
                             this.Active = true;
                         }
                     }
