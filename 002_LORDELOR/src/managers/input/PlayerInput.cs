@@ -204,7 +204,7 @@ namespace LORDELOR.managers.input
 
         private void checkForPressHelper(bool set)
         {
-            if ((hasKeyboardInput && inputKeyboard.UsePressLock) || (hasGamepadInput && inputGamepad.UsePressLock) || (hasMouseInput && inputMouse.UsePressLock))
+            if ((hasKeyboardInput && inputKeyboard.UsePressLock) || (hasGamepadInput && inputGamepad.UsePressLock) || (hasMouseInput && inputMouse.UsePressLock) || (hasTouchInput && inputTouch.UsePressLock))
             {
                 if (!PressedLock)
                 {
