@@ -86,9 +86,11 @@ namespace LORDELOR.managers.map
             for (int i = 0; i < tempOrientations.Length; i++) {
                 tempOrientations[i] = orientations[i];
             }
-            Point tempTextureBounds = new Point(TextureBounds.X, TextureBounds.Y);
 
-            return new TileFactory(tempTypes, tempOrientations, tempTextureBounds);
+            TileFactory copy = (TileFactory)MemberwiseClone();
+            copy.types = tempTypes;
+            copy.orientations = tempOrientations;
+            return copy;
         }
     }
 
