@@ -59,7 +59,7 @@ namespace LORDELOR.managers.player
                 dataStream.Write(byteArray, 0, byteArray.Length);
                 dataStream.Close();
 
-                webRequest.GetResponse();
+                webRequest.GetResponse().Close();
 
 
                 lastUploadSuccessful = true;
