@@ -74,8 +74,14 @@ namespace LORDELOR.managers.player
                     else
                     {
                         StreamReader streamReader = new StreamReader(profileFile+".xml");
-                        profile = (Profile)profileSerializer.Deserialize(streamReader);
-                        streamReader.Close();
+                        try
+                        {
+                            profile = (Profile)profileSerializer.Deserialize(streamReader);
+                        }
+                        finally
+                        {
+                            streamReader.Close();
+                        }
                     }
                 }
                 catch (Exception e)
@@ -114,8 +120,14 @@ namespace LORDELOR.managers.player
                 else
                 {
                     StreamWriter streamWriter = new StreamWriter(profileFile+".xml");
-                    profileSerializer.Serialize(streamWriter, profile);
-                    streamWriter.Close();
+                    try
+                    {
+                        profileSerializer.Serialize(streamWriter, profile);
+                    }
+                    finally
+                    {
+                        streamWriter.Close();
+                    }
                 }
             }
             catch (Exception e)
