@@ -27,9 +27,10 @@ namespace LORDELOR.managers.player
             string latestVersion = "";
             try
             {
-                WebClient client = new WebClient();
-                latestVersion = (client.DownloadString(url));
-                if (client != null) client.Dispose();
+                using (WebClient client = new WebClient())
+                {
+                    latestVersion = (client.DownloadString(url));
+                }
             }
             catch (Exception e)
             {
