@@ -114,9 +114,10 @@ namespace LORDELOR.managers.sound {
 
                 if (Remaining > 0)
                 {
-                    Remaining -= (int)(gameTime.ElapsedGameTime.TotalMilliseconds); 
+                    if (Instance.State != SoundState.Paused)
+                        Remaining -= (int)(gameTime.ElapsedGameTime.TotalMilliseconds); 
                 }
-                else active = false;
+                else active = Instance.IsLooped;
             }
         }
 
@@ -197,6 +198,7 @@ namespace LORDELOR.managers.sound {
             {  
                 instances.ElementAt(i).update(gameTime);
                 if (!instances.ElementAt(i).Active) { 
+                    instances.ElementAt(i).Instance.Dispose();
                     instances.RemoveAt(i);  
                 }     
             }  
@@ -266,6 +268,7 @@ namespace LORDELOR.managers.sound {
             foreach (InstanceWrapper item in this.instances) {
                 item.Instance.Stop();
             }
+            this.clearInstances();
         }
 
         public void pause() {
