@@ -123,7 +123,8 @@ namespace TheLootCastle.lib.agent.gui {
 
         private void unregisterInputs() {
             if (unit != null) {
-                for (int i = 0; i < IconCount; i++) {
+                int count = IconCount > lastEffectCount ? IconCount : lastEffectCount;
+                for (int i = 0; i < count; i++) {
                     Manager.InputManager.unregisterTemporaryInput(getInputName(i));
                 }
             }
