@@ -244,6 +244,7 @@ namespace TheLootCastle.lib.agent.gui
         public void resetResolutionDependentSettings()
         {
             AdditionalOffset = (int)(-0.5f * (Math.Min(768, Manager.ScreenManager.VirtualScreenSize.Y) - Manager.ScreenManager.RealScreenSize.Y));
+            TargetPosition = new Vector2(originalPosition.X, originalPosition.Y + slidingOffsetY);
             setInputs();
         }
 
@@ -314,7 +315,7 @@ namespace TheLootCastle.lib.agent.gui
                     new RegionBox(position.X + (int)visual.AreaStoryQuestOffset.X, position.Y + (int)visual.AreaStoryQuestOffset.Y, visual.SourceStoryButton.Width, visual.SourceStoryButton.Height), true, InputMouse.MouseEvent.ClickLeft)),
 
                 new PlayerInput(0, InputManagerImpl.ActionName.QuestManager_PageLeft_Click, new InputMouse(PlayerInput.UsePressLock.WaitForFree,
-                    new RegionBox(position.X + (int)visual.AreaPageLeftOffset.X, position.Y + (int)visual.AreaPageLeftOffset.Y, visual.SourceStatisticalButton.Width, visual.SourceStatisticalButton.Height), true, InputMouse.MouseEvent.ClickLeft)),
+                    new RegionBox(position.X + (int)visual.AreaPageLeftOffset.X, position.Y + (int)visual.AreaPageLeftOffset.Y, visual.SourceArrowButton.Width, visual.SourceArrowButton.Height), true, InputMouse.MouseEvent.ClickLeft)),
 
                 new PlayerInput(0, InputManagerImpl.ActionName.QuestManager_PageRight_Click, new InputMouse(PlayerInput.UsePressLock.WaitForFree,
                     new RegionBox(position.X + (int)visual.AreaPageRightOffset.X, position.Y + (int)visual.AreaPageRightOffset.Y, visual.SourceArrowButton.Width, visual.SourceArrowButton.Height), true, InputMouse.MouseEvent.ClickLeft)),
@@ -327,7 +328,7 @@ namespace TheLootCastle.lib.agent.gui
                     new RegionBox(position.X + (int)visual.AreaStoryQuestOffset.X, position.Y + (int)visual.AreaStoryQuestOffset.Y, visual.SourceStoryButton.Width, visual.SourceStoryButton.Height), true, InputMouse.MouseEvent.Hover)),
 
                 new PlayerInput(0, InputManagerImpl.ActionName.QuestManager_PageLeft_Hover, new InputMouse(PlayerInput.UsePressLock.OnlyRead,
-                    new RegionBox(position.X + (int)visual.AreaPageLeftOffset.X, position.Y + (int)visual.AreaPageLeftOffset.Y, visual.SourceStatisticalButton.Width, visual.SourceStatisticalButton.Height), true, InputMouse.MouseEvent.Hover)),
+                    new RegionBox(position.X + (int)visual.AreaPageLeftOffset.X, position.Y + (int)visual.AreaPageLeftOffset.Y, visual.SourceArrowButton.Width, visual.SourceArrowButton.Height), true, InputMouse.MouseEvent.Hover)),
 
                 new PlayerInput(0, InputManagerImpl.ActionName.QuestManager_PageRight_Hover, new InputMouse(PlayerInput.UsePressLock.OnlyRead,
                     new RegionBox(position.X + (int)visual.AreaPageRightOffset.X, position.Y + (int)visual.AreaPageRightOffset.Y, visual.SourceArrowButton.Width, visual.SourceArrowButton.Height), true, InputMouse.MouseEvent.Hover)),
@@ -482,7 +483,7 @@ namespace TheLootCastle.lib.agent.gui
 
                     if (Manager.InputManager.isActive(InputManagerImpl.ActionName.QuestManager_Story_Next_Hover))
                     {
-                        if (!IsLastPage)
+                        if (!IsLastPage && !NextPageAvailable)
                         {
                             Manager.GuiManager.Tooltips.showInfoTooltip("Complete two quests on this page to unlock the next page!", 200);
                         }
