@@ -213,7 +213,7 @@ namespace TheLootCastle.lib.agent.gui
       levelOriginPos = drawPosition + origin;
       Manager.DrawManager.drawTextExt(font, toDraw,
         drawPosition, Color.White, 0, origin,
-        Vector2.One,
+        new Vector2(interpolationLevel.Current, interpolationLevel.Current),
         SpriteEffects.None, DrawManagerImpl.Layer.Interface_0);
     }
   }
