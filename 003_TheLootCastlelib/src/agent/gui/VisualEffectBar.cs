@@ -58,7 +58,7 @@ namespace TheLootCastle.lib.agent.gui
           {
             Manager.DrawManager.drawSprite(textureInterface, bgPos + new Vector2(smallIconGap + i * drawWidth, 0), new Rectangle(224, 576, drawWidth, 17), Layer);
           }
-          float space = fullLength > 0 ? (fullLength - 1) * drawWidth : 0;
+          float space = fullLength > 0 ? fullLength * drawWidth : 0;
           if (partLength > 0)
           {
             Manager.DrawManager.drawSprite(textureInterface, bgPos + new Vector2(smallIconGap + space, 0), new Rectangle(224, 576, partLength, 17), Layer);
