@@ -166,7 +166,6 @@ namespace TheLootCastle.lib.agent.gui.skillmenu {
             if (((GuiSkillMenu)Parent).IsVisible && Manager.GuiManager.InterfaceVisible) {
                 // Prefetch
                 InterpolationStack stack = openingInterpolationSell ? interpolationSellOpen : interpolationSellClose;
-                stack.update(gameTime);
             
                 // Sell button:
                 Manager.DrawManager.drawSprite(Texture, Parent.BodilyPart.Position + new Vector2(30, 497) + new Vector2(slidingSellOffsetX * stack.Current, 0), sourceTitle, Layer);
@@ -283,7 +282,7 @@ namespace TheLootCastle.lib.agent.gui.skillmenu {
                     Manager.DrawManager.drawSprite(Texture, Parent.BodilyPart.Position + new Vector2(258 + i * sourceMoneyMiddle.Width, 412),
                                                    sourceMoneyMiddle, Layer);
                 }
-                if (tWidth > sourceMoneyMiddle.Width * htln) {
+                if (tWidth - 8 - 8 > sourceMoneyMiddle.Width * htln) {
                     // The cut piece takes what is left after whole tiles and both 8 px caps: with
                     // tWidth 140 that is 140 - 77 - 16 = 47 px. The right cap then starts at 250 +
                     // 140 - 8 = 382, so the tag spans exactly 140 px.
