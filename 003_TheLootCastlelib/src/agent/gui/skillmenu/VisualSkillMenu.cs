@@ -193,7 +193,6 @@ namespace TheLootCastle.lib.agent.gui.skillmenu
 			if (((GuiSkillMenu)this.Parent).IsVisible && Manager.GuiManager.InterfaceVisible) {
 
 				InterpolationStack interpolation = openingInterpolationSell ? interpolationSellOpen : interpolationSellClose;
-				interpolation.update (gameTime);
 
 				Manager.DrawManager.drawSprite (Texture, Parent.BodilyPart.Position + new Vector2 (30f, 497f) + new Vector2 (slidingSellOffsetX * interpolation.Current, 0f), sourceTitle, Layer);
 				// The hovered sell button reads the atlas cell 58 px to the right.
