@@ -204,6 +204,7 @@ namespace TheLootCastle.lib.agent.map
       // pathNodeId is left unchanged, so the skeleton first walks to the nearest node; wandering
       // picks resume once it is within 30 pixels and the IDs match again.
       this.targetPathNodeId = Manager.MapManager.PathManager.getNearestNode(this.Parent.BodilyPart.Position, this.roomId);
+      this.target = Manager.MapManager.PathManager.Nodes[this.targetPathNodeId];
     }
 
     /// <summary>
