@@ -78,7 +78,7 @@ namespace TheLootCastle.lib.agent.map
             // do move animation
             if (((LogicalUnit)Parent.LogicalPart).IsAlive)
             {
-                if (!IsAnimating || (IsAnimating && CurrentRowIndex == (int)AnimationName.Standing && isMoving == true))
+                if ((!IsAnimating && isMoving == true) || (IsAnimating && CurrentRowIndex == (int)AnimationName.Standing && isMoving == true))
                 {
                     animate((int)AnimationName.Walking);
                 }
