@@ -50,9 +50,12 @@ namespace TheLootCastle.lib.agent.map
             base.initialize();
 
             // dirty... use proper conversions here
-            ParticleEmitter emitter = Manager.DrawManager.Particles.getEmitter(DrawManagerImpl.ParticleEmitterName.Blood);
-            bleedingEmitterSampleEnd = emitter.EmitterType.Velocity.SampleEnd;
-            emitterBloodColors = new Color[] { emitter.EmitterType.ParticleColor.SampleStart, emitter.EmitterType.ParticleColor.SampleEnd };
+            if (emitterBloodColors == null)
+            {
+                ParticleEmitter emitter = Manager.DrawManager.Particles.getEmitter(DrawManagerImpl.ParticleEmitterName.Blood);
+                bleedingEmitterSampleEnd = emitter.EmitterType.Velocity.SampleEnd;
+                emitterBloodColors = new Color[] { emitter.EmitterType.ParticleColor.SampleStart, emitter.EmitterType.ParticleColor.SampleEnd };
+            }
             emitterBloodCriticalColors = new Color[] { new Color(126/255f, 14/255f, 14/255f), new Color(232/255f, 34/255f, 34/255f) };
         }
 
