@@ -51,11 +51,12 @@ namespace TheLootCastle.lib.managers {
         public static OptionsImpl loadOptions() {
             OptionsImpl options = new OptionsImpl();
             if(Manager2D.Serializer != null && File.Exists("settings.xml")) {
-                StreamReader reader = new StreamReader("settings.xml");
-                XmlReader xmlReader = XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit });
-                options = (OptionsImpl)Manager2D.Serializer.Deserialize(xmlReader);
-                xmlReader.Close();
-                reader.Close();
+                using (StreamReader reader = new StreamReader("settings.xml"))
+                using (XmlReader xmlReader = XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit })) {
+                    options = (OptionsImpl)Manager2D.Serializer.Deserialize(xmlReader);
+                    xmlReader.Close();
+                    reader.Close();
+                }
             }
             return options;
         }
