@@ -690,6 +690,12 @@ namespace TheLootCastle.lib.managers.game
                 ListeningTypes.AddRange(ConditionB.ListeningTypes);
             }
 
+            public override void notifyProgress(QuestManager.RoomRelation room, QuestManager.QuestType type, long progress)
+            {
+                ConditionA.notifyProgress(room, type, progress);
+                ConditionB.notifyProgress(room, type, progress);
+            }
+
             public override bool isTrue()
             {
                 bool a = ConditionA.isTrue();
@@ -710,6 +716,11 @@ namespace TheLootCastle.lib.managers.game
             {
                 Cond = condition;
                 ListeningTypes.AddRange(condition.ListeningTypes);
+            }
+
+            public override void notifyProgress(QuestManager.RoomRelation room, QuestManager.QuestType type, long progress)
+            {
+                Cond.notifyProgress(room, type, progress);
             }
 
             public override bool isTrue() { return !Cond.isTrue(); }
