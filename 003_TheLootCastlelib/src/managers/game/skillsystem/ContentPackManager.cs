@@ -50,7 +50,10 @@ namespace TheLootCastle.lib.managers.game.skillsystem
 
                 foreach (var contentPack in CurrentContentPacks)
                 {
-                    result.AddRange(contentPack.Skills);
+                    if (contentPack.Skills != null)
+                    {
+                        result.AddRange(contentPack.Skills);
+                    }
                 }
 
                 return result;
@@ -101,11 +104,14 @@ namespace TheLootCastle.lib.managers.game.skillsystem
             try
             {
                 contentPack = (ContentPack)Serializer.Deserialize(reader);
-                reader.Close();
             }
             catch (InvalidOperationException e)
             {
                 Manager.DebugManager.DebugText += e.Message;
+            }
+            finally
+            {
+                reader.Close();
             }
 
             return contentPack;
@@ -155,7 +161,11 @@ namespace TheLootCastle.lib.managers.game.skillsystem
                     }
                 }
             }
-            catch (AccessViolationException e)
+            catch (IOException e)
+            {
+                Manager.DebugManager.DebugText += e.Message;
+            }
+            catch (UnauthorizedAccessException e)
             {
                 Manager.DebugManager.DebugText += e.Message;
             }
