@@ -99,7 +99,7 @@ namespace TheLootCastle.lib.managers.game.skillsystem {
         }
 
         protected virtual EffectInstance[] doGenerate(int generationPoints, int sharedId) {
-            EffectInstance[] ret = new[] { new EffectInstance(GetType().ToString(), new EffectInstance.InfoDescriptor(sharedId, Name, IconId, "", Description, VisibleInEffectBar), new EffectInstance.SpecialInfoDescriptor(EffectInstance.UniqueEffect.NotUnique)) };
+            EffectInstance[] ret = new[] { new EffectInstance(GetType().ToString(), new EffectInstance.InfoDescriptor(sharedId, Name, IconId, "", Description, VisibleInEffectBar), new EffectInstance.SpecialInfoDescriptor(IsUnique)) };
             return ret;
         }
 
