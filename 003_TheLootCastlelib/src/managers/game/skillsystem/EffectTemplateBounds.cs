@@ -50,7 +50,7 @@ namespace TheLootCastle.lib.managers.game.skillsystem {
             float rank5 = Value_Level_1_Rank_5 + (level / 100.0f) * slope2;
 
             for (int rank = 1; rank <= ret.Length; rank++) {
-                ret[rank - 1] = rank1 + (rank / 5.0f) * (rank5 - rank1);
+                ret[rank - 1] = rank1 + ((rank - 1) / 4.0f) * (rank5 - rank1);
             }
 
             return ret;
