@@ -25,13 +25,13 @@ namespace TheLootCastle.lib.managers.game.skillsystem.effects
         }
 
         public BoostPropertyEffect(InfoDescriptor infoDescriptor, SpecialInfoDescriptor specialInfoDescriptor, ParticleDescriptor particleDescriptor, PropertyModifierEffect propertyModification)
-            : base(typeof(PropertyModifierEffect).ToString(), infoDescriptor, specialInfoDescriptor, particleDescriptor)
+            : base(typeof(BoostPropertyEffect).ToString(), infoDescriptor, specialInfoDescriptor, particleDescriptor)
         {
             this._propertyModification = propertyModification;
         }
 
         public BoostPropertyEffect(InfoDescriptor infoDescriptor, SpecialInfoDescriptor specialInfoDescriptor, int particleEmitterId, EmitterType particleEmitterType, PropertyModifierEffect propertyModification)
-            : base(typeof(PropertyModifierEffect).ToString(), infoDescriptor, specialInfoDescriptor, particleEmitterId, particleEmitterType)
+            : base(typeof(BoostPropertyEffect).ToString(), infoDescriptor, specialInfoDescriptor, particleEmitterId, particleEmitterType)
         {
             this._propertyModification = propertyModification;
         }
