@@ -255,7 +255,7 @@ namespace TheLootCastle.lib.managers.game.wavemodifiers
             }
             skillEffects[skillEffects.Length - 1] = new SkillEffect(template.EffectTemplates[skillEffects.Length - 1], restEffectPoints);
 
-            return new WaveModifier(template, modifierRank, Skill.Rarity.White, skillEffects);
+            return new WaveModifier(template, modifierRank, rarity, skillEffects);
         }
 
         public string getHighscoreData(string sep) {
