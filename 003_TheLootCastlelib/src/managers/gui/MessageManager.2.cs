@@ -38,6 +38,8 @@ namespace TheLootCastle.lib.managers.gui
 
             private int RemainingTime { get { return remainingTime; } }
 
+            public bool Expired { get { return remainingTime <= 0; } }
+
             public Message(int id, string text, int duration, Color color, float offsetY) {
                 this.id = id;
 
@@ -106,6 +108,7 @@ namespace TheLootCastle.lib.managers.gui
             foreach (Message message in messages) {
                 message.update(gameTime);
             }
+            messages.RemoveAll(m => m.Expired);
         }
 
         public void draw(GameTime gameTime) {
