@@ -67,6 +67,7 @@ namespace TheLootCastle.lib.managers.gui
             {
                 message.update(gameTime);
             }            
+            this.messages.RemoveAll(message => message.IsExpired);
         }
 
         public void draw(GameTime gameTime)
@@ -104,6 +105,14 @@ namespace TheLootCastle.lib.managers.gui
                 get
                 {
                     return this.remainingTime;
+                }
+            }
+
+            public bool IsExpired
+            {
+                get
+                {
+                    return this.remainingTime <= 0;
                 }
             }
 
