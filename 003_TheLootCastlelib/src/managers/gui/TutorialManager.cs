@@ -1190,11 +1190,17 @@ namespace TheLootCastle.lib.managers.gui {
         }
 
         /// <summary>
-        /// Rewinds to slide 0, restarts the fade and clears every slide's recorded click. Box
-        /// visibility flags are not touched here.
+        /// Rewinds to slide 0, restarts the fade and clears every slide's recorded click. The
+        /// current box is hidden and slide 0's box is shown again.
         /// </summary>
         public void reset() {
+            if (currentSlide < slides.Length && slides[currentSlide].Box != null) {
+                slides[currentSlide].Box._Visible = false;
+            }
             currentSlide = 0;
+            if (slides[currentSlide].Box != null) {
+                slides[currentSlide].Box._Visible = true;
+            }
             fade.reset();
             foreach (Slide slide in slides) {
                 slide.reset();
