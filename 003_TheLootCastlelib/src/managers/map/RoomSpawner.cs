@@ -116,7 +116,7 @@ namespace TheLootCastle.lib.managers.map
 						spawnedSkeletons.Add(queue.pop());
 						applyActiveSkillsToSkeleton(spawnedSkeletons.Last(), gameTime, roomId);
 					}
-					while (queue.Elements.Count > skeletonAmount && skeletonAmount > 0) {
+					while (queue.Elements.Count > skeletonAmount) {
 						queue.Elements.RemoveAt(queue.Elements.Count - 1);
 					}
 					if (queue.Elements.Count == 0) {
