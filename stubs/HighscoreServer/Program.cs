@@ -1,6 +1,6 @@
 /*
  * Stand-in for the game's highscore server, for local runs and tests.
- * The real server can't be had; this one answers HighscoreManager (002_LORDELOR/src/managers/player/HighscoreManager.cs)
+ * The real server can't be had; this one answers HighscoreManager (LORDELOR/src/managers/player/HighscoreManager.cs)
  * the way it expects.
  *
  * Usage: dotnet run --project stubs/HighscoreServer -- [port] [file]   (defaults: 8080, highscores.txt)

@@ -24,7 +24,7 @@ namespace TheLootCastle.Tests.editor
             string root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", ".."));
             string rid = RuntimeInformation.OSArchitecture == Architecture.Arm64 ? "win-arm64" : "win-x64";
             string exe = Path.Combine(folder, "editor", "SkillEditor.exe");
-            var publish = Process.Start(new ProcessStartInfo("dotnet", $"publish \"{root}/001_SkillEditor\" -r {rid} --self-contained -o \"{folder}/editor\"") { RedirectStandardOutput = true });
+            var publish = Process.Start(new ProcessStartInfo("dotnet", $"publish \"{root}/SkillEditor\" -r {rid} --self-contained -o \"{folder}/editor\"") { RedirectStandardOutput = true });
             string output = publish.StandardOutput.ReadToEnd();
             publish.WaitForExit();
             Assert.True(File.Exists(exe), output);
