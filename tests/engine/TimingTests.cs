@@ -32,6 +32,27 @@ namespace TheLootCastle.Tests.engine
         }
 
         [Fact]
+        public void LoopedInterpolationStartsAgainAndClonesKeepStyleAndMaxTime()
+        {
+            var looped = new Interpolation(Interpolation.Style.Looped, 0f, 0.5f, 10, 1f);
+            var clone = looped.clone();
+            foreach (var interpolation in new[] { looped, clone })
+            {
+                interpolation.update(ms(10));
+                interpolation.update(ms(10));
+                Assert.Equal(1f, interpolation.Current);
+                interpolation.update(ms(10));
+                Assert.Equal(0.5f, interpolation.Current);
+            }
+
+            // a max time ends it before its end value
+            var timed = new Interpolation(0f, 0.1f, 10, 1f, 20).clone();
+            timed.update(ms(10));
+            timed.update(ms(10));
+            Assert.True(timed.IsEnded);
+        }
+
+        [Fact]
         public void InterpolationStackWalksItsTargetsInTurn()
         {
             var stack = new InterpolationStack(0f, 0.5f, 10, new float[] { 1f, 0f });

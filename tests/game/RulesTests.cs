@@ -146,7 +146,10 @@ namespace TheLootCastle.Tests.game
                 int price = tree.UnlockBuyPrice;
                 int lotteryCost = room.Lottery.SkillRotationCost;
                 int firstLineSold = skills.Take(3).Sum(skill => skill.SellPrice);
+                var activations = Manager.GameStateManager.Quests.NonStoryQuests.First(quest => quest.Name == "Skilled Player");
+                long activated = activations.Progress;
                 tree.unlockNextLevel(time);
+                Assert.Equal(activated + 1, activations.Progress);
                 Assert.Equal(2, tree.RangeMin);
                 Assert.Equal(6, tree.RangeMax);
                 Assert.Equal(money - price + firstLineSold, state.Money);
@@ -299,6 +302,31 @@ namespace TheLootCastle.Tests.game
                 health = knight.Health;
                 skeleton.FightComponent.attack();
                 Assert.Equal(health - blocked, knight.Health, 3);
+            });
+        }
+
+        [Fact]
+        public void FearOfDeathSpeedsUpASkeletonHurtBelowATenthOfItsHealth()
+        {
+            game.NewSession(false);
+            game.Run(() =>
+            {
+                fighters(out var skeleton, out var knight);
+                var fearOfDeath = Manager.GameStateManager.SkillGen.tempSkillTemplates.First(skill => skill.Name == "Fear of Death");
+                skeleton.applyEffect(fearOfDeath.EffectTemplates[0].generate(30)[0], Game2D.CurrentGameTime);
+                float attackSpeed = skeleton.getPropertyValue(Property.PropertyName.AttackSpeed);
+                float maxHealth = skeleton.getPropertyValue(Property.PropertyName.Health);
+
+                // the trigger sees the health from before each hit
+                skeleton.hurt(skeleton.Health - maxHealth / 2);
+                skeleton.hurt(1);
+                skeleton.postProcess(elapsed(10));
+                Assert.Equal(attackSpeed, skeleton.getPropertyValue(Property.PropertyName.AttackSpeed));
+
+                skeleton.hurt(skeleton.Health - maxHealth / 20);
+                skeleton.hurt(1);
+                skeleton.postProcess(elapsed(10));
+                Assert.True(skeleton.getPropertyValue(Property.PropertyName.AttackSpeed) < attackSpeed);
             });
         }
 

@@ -248,6 +248,10 @@ namespace TheLootCastle.Tests.game
             var skill = game.Get(() => room(0).Lottery.getOffering(0));
             game.MoveMouse(287, 517);
             Assert.Equal(skill.Id.ToString(), tooltip());
+            // the hover sound plays when the tooltip appears, not again on each frame that keeps it up
+            Assert.True(game.FramesUntil(() => !Manager.SoundManager.isPlaying(SoundManagerImpl.SoundNames.MouseHover), 120));
+            game.Frames(5);
+            Assert.False(game.Get(() => Manager.SoundManager.isPlaying(SoundManagerImpl.SoundNames.MouseHover)));
             game.MoveMouse(279, 341);
             Assert.Equal("skilltree_0", tooltip());
         }

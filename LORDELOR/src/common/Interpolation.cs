@@ -78,6 +78,8 @@ namespace LORDELOR.common
 
         public virtual void update(GameTime gameTime)
         {
+            if (this.CurrentStyle == Style.Looped && this.IsEnded)
+                reset();
             this.addCounter += (int)gameTime.ElapsedGameTime.TotalMilliseconds;
             
             if (this.addCounter >= this.AddInterval)
@@ -139,7 +141,7 @@ namespace LORDELOR.common
 
         public virtual Interpolation clone()
         {
-            return new Interpolation(this.Start, this.Add, this.AddInterval, this.End);
+            return new Interpolation(this.CurrentStyle, this.Start, this.Add, this.AddInterval, this.End, this.MaxTime);
         }
     }
 }

@@ -512,7 +512,8 @@ namespace LORDELOR.managers
             {
                 spriteBatch.Begin(spriteSortMode, blendState, SamplerState.PointClamp, DepthStencilState.Default, RasterizerState.CullNone,
                     Shaders!=null ? Shaders.ActiverShaderEffect : null, Resolution.getTransformationMatrix());
-                Game2D.graphics.GraphicsDevice.Clear(backgroundColor);
+                if (!restart)
+                    Game2D.graphics.GraphicsDevice.Clear(backgroundColor);
             }
    
         }

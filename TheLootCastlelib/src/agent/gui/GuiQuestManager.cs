@@ -101,7 +101,7 @@ namespace TheLootCastle.lib.agent.gui
         {
             get
             {
-                return showsStoryQuests ? storyQuests[storyPage] : statQuests[focusedSkull + statPage * 16];
+                return showsStoryQuests ? storyQuests[hoveredStoryQuest + storyPage * 3] : statQuests[focusedSkull + statPage * 16];
             }
         }
 

@@ -347,7 +347,7 @@ namespace TheLootCastle.lib.managers.game
                 rangeMax++;
 
                 // level up quest
-                Manager.GameStateManager.Quests.notify(roomId, QuestManager.QuestType.ActivateSkill, rangeMax);
+                Manager.GameStateManager.Quests.notify(roomId, QuestManager.QuestType.ActivateSkill, 1);
                 
                 // Deactivate and sell the skills of the first line
                 for (int i = 0; i < 3; i++)

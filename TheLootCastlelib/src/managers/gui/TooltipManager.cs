@@ -166,8 +166,6 @@ namespace TheLootCastle.lib.managers.gui
 
         public void showSkillTooltip(Skill skill, Vector2 position, bool overwriteTooltip, int highlightedRank, bool isWaveModifier, string note)
         {
-            // The hover sound plays on every call, not only when a new tooltip is built.
-            Manager.SoundManager.play(SoundManagerImpl.SoundNames.MouseHover);
             if (overwriteTooltip)
             {
                 // Dropping the current tooltip makes tooltipDisplayable succeed, so the skill text
@@ -178,6 +176,7 @@ namespace TheLootCastle.lib.managers.gui
             prepareTooltip(skill.Id.ToString(), position);
             if (tooltipDisplayable(skill.Id.ToString()))
             {
+                Manager.SoundManager.play(SoundManagerImpl.SoundNames.MouseHover);
                 List<TextSection> sections = generator.generateTooltipTextForSkill(skill,highlightedRank, isWaveModifier);
                 // The note is placed below the skill text at width 300.
                 if (note.Length > 0)

@@ -230,8 +230,6 @@ namespace TheLootCastle.lib.managers.gui
 
         public void showSkillTooltip(TheLootCastle.lib.managers.game.skillsystem.Skill skill, Vector2 position, bool overwriteTooltip, int highlightedRank, bool isWaveModifier, string note)
         {
-            Manager.SoundManager.play(SoundManagerImpl.SoundNames.MouseHover);
-
             if (overwriteTooltip)
             {
                 currentTooltip = null;
@@ -240,6 +238,7 @@ namespace TheLootCastle.lib.managers.gui
             prepareTooltip(skill.Id.ToString(),position);
 
             if (tooltipDisplayable(skill.Id.ToString())) {
+                Manager.SoundManager.play(SoundManagerImpl.SoundNames.MouseHover);
                 var textList = generator.generateTooltipTextForSkill(skill, highlightedRank, isWaveModifier);
 
                 if (note.Length > 0)

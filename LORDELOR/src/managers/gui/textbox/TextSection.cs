@@ -85,7 +85,9 @@ namespace LORDELOR.managers.gui.textbox
 
         public void applyConfiguration(TextConfiguration config)
         {
-            init(CurrentProgressText, config.ForegroundColor, config.Font, config.SectionWidth, config.SectionPaddingTop, config.SectionPaddingLeft, config.LineSpacing, config.FullyProgressed, config.WrapWords, config.Centered, null, 0, -1);
+            List<Highlight>[] highlights = VariantHighlights;
+            init(variants[0], config.ForegroundColor, config.Font, config.SectionWidth, config.SectionPaddingTop, config.SectionPaddingLeft, config.LineSpacing, config.FullyProgressed, config.WrapWords, config.Centered, variants.Skip(1).ToArray(), _variantIndex, id);
+            VariantHighlights = highlights;
         }
 
         private void init(string text, Color foregroundColor, SpriteFont font, int sectionWidth, int sectionPaddingTop, int sectionPaddingLeft, int lineSpacing, bool fullyProgressed, bool wrapWords, bool centered, string[] vars, int startVariant, int id)
